@@ -1,0 +1,243 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.VR;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Menu pointer handler. It remembers the first Clickable object the pointer enters and acts on
+/// that object's name when the shoot key is pressed.
+/// </summary>
+public class Class : MonoBehaviour {
+
+	private NetworkedPlayer netplayer;
+	private Color original;
+	private bool oneTime;
+	private GameObject temp;
+	void Start()
+	{
+        // A "Returning" value of 1 means this scene was reached after leaving VR. VR is restored
+        // and the flag is cleared so later loads of this scene keep their mode.
+        if (PlayerPrefs.GetInt("Returning") == 1)
+        {
+            StartCoroutine(SwitchToVR());
+            PlayerPrefs.SetInt("Returning", 0);
+        }
+		oneTime = false;
+	}
+	// Update is called once per frame
+	void Update () {
+		// oneTime is true only while the pointer is inside a Clickable trigger, so temp has been
+		// set whenever things() runs.
+		if (Input.GetKeyDown(PlayerGlobalVariables.shootCode) && oneTime == true)
+		{
+			things ();
+		}
+	}
+
+	private IEnumerator SwitchToVR()
+	{
+        // The device switch takes effect on the next frame, so VR is enabled only after waiting
+        // one frame.
+        string[] DaydreamDevices = new string[] { "cardboard" };
+        VRSettings.LoadDeviceByName(DaydreamDevices);
+        yield return null;
+        VRSettings.enabled = true;
+	}
+
+	private IEnumerator SwitchTo2D()
+    {
+        // Unloads the VR device and disables VR a frame later. Enabled stereo cameras are then
+        // zeroed so the 2D view does not keep the last head pose.
+        VRSettings.LoadDeviceByName("");
+        yield return null;
+        VRSettings.enabled = false;
+		ResetCameras ();
+	}
+
+	private void ResetCameras()
+    {
+        for (int index = 0; index < Camera.allCameras.Length; ++index)
+        {
+            Camera camera = Camera.allCameras[index];
+
+            if (camera.enabled && camera.stereoTargetEye != StereoTargetEyeMask.None)
+            {
+                camera.transform.localPosition = Vector3.zero;
+                camera.transform.localRotation = Quaternion.identity;
+            }
+        }
+    }
+
+	/// <summary>
+	/// Acts on the captured object's name. The gun-choice checks form one chain and the unlock
+	/// checks form another, so a name triggers at most one of each.
+	/// </summary>
+	private void things()
+	{
+		if (temp.gameObject.name == "PurchaseCoinsText")
+		{
+			// The Photon connection is dropped before the scene change.
+			PhotonNetwork.Disconnect();
+			StartCoroutine(SwitchTo2D());
+			SceneManager.LoadScene ("IAP Demo");
+		}
+		if (temp.gameObject.name == "OpenLootCrate")
+		{
+			// A crate costs 100 coins and is charged only when the balance covers it; for example,
+			// 250 coins leaves 150.
+			if (PlayerPrefs.GetInt("Coins") >= 100)
+			{
+				PhotonNetwork.Disconnect();
+				PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins") - 100);
+				SceneManager.LoadScene ("open_crate");
+			}
+		}
+		if (temp.gameObject.name == "ChoosePistol")
+		{
+			netplayer = GlobalVariables.NetPlayer;
+			netplayer.Switch_Guns ("Pistol");
+		}
+		else if (temp.gameObject.name == "ChooseAssault")
+		{
+			netplayer = GlobalVariables.NetPlayer;
+			netplayer.Switch_Guns ("SMG");
+		}
+		else if (temp.gameObject.name == "ChooseSniper")
+		{
+			netplayer = GlobalVariables.NetPlayer;
+			netplayer.Switch_Guns ("Sniper");
+		}
+		else if (temp.gameObject.name == "ChooseShotgun")
+		{
+			netplayer = GlobalVariables.NetPlayer;
+			netplayer.Switch_Guns ("Shotgun");
+		}
+		if (temp.gameObject.name == "AssaultUnlock")
+		{
+			// An unlock costs 1000 coins and stores a persistent flag for that gun.
+			if (PlayerPrefs.GetInt ("Coins") >= 1000)
+			{
+				PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins") - 1000);
+				PlayerPrefs.SetInt ("Assault", 1);
+				// The backing turns from red to green and the choose button is revealed. The lock
+				// and the unlock button are deactivated so the unlock cannot be bought twice.
+				GameObject.Find ("RedAssaultBack").GetComponent<MeshRenderer> ().enabled = false;
+				GameObject.Find ("GreenAssaultBack").GetComponent<MeshRenderer> ().enabled = true;
+				// This local hides the field temp, which still holds the pressed button.
+				GameObject temp = GameObject.Find ("ChooseAssault");
+				temp.GetComponent<MeshRenderer>().enabled = true;
+				temp.GetComponent<BoxCollider>().enabled = true;
+				GameObject lock_Assault = GameObject.Find ("AssaultLock");
+				lock_Assault.SetActive (false);
+				GameObject unlock_Assault = GameObject.Find ("AssaultUnlock");
+				unlock_Assault.SetActive (false);
+			}
+		}
+		else if (temp.gameObject.name == "SniperUnlock")
+		{
+			if (PlayerPrefs.GetInt ("Coins") >= 1000)
+			{
+				PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins") - 1000);
+				PlayerPrefs.SetInt ("Sniper", 1);
+				GameObject.Find ("RedSniperBack").GetComponent<MeshRenderer> ().enabled = false;
+				GameObject.Find ("GreenSniperBack").GetComponent<MeshRenderer> ().enabled = true;
+				GameObject temp = GameObject.Find ("ChooseSniper");
+				temp.GetComponent<MeshRenderer> ().enabled = true;
+				temp.GetComponent<BoxCollider> ().enabled = true;
+				GameObject lock_Sniper = GameObject.Find ("SniperLock");
+				lock_Sniper.SetActive (false);
+				GameObject unlock_Sniper = GameObject.Find ("SniperUnlock");
+				unlock_Sniper.SetActive (false);
+			}
+		}
+		else if (temp.gameObject.name == "ShotgunUnlock")
+		{
+			if (PlayerPrefs.GetInt ("Coins") >= 1000)
+			{
+				PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins") - 1000);
+				PlayerPrefs.SetInt ("Shotgun", 1);
+				GameObject.Find ("RedShotgunBack").GetComponent<MeshRenderer> ().enabled = false;
+				GameObject.Find ("GreenShotgunBack").GetComponent<MeshRenderer> ().enabled = true;
+				GameObject temp = GameObject.Find ("ChooseShotgun");
+				temp.GetComponent<MeshRenderer> ().enabled = true;
+				temp.GetComponent<BoxCollider> ().enabled = true;
+				GameObject lock_Shotgun = GameObject.Find ("ShotgunLock");
+				lock_Shotgun.SetActive (false);
+				GameObject unlock_Shotgun = GameObject.Find ("ShotgunUnlock");
+				unlock_Shotgun.SetActive (false);
+			}
+		}
+		// A Lock_ entry acts only while its mesh is hidden, which ColorPallete does for owned
+		// colours. The colour is the name without "Lock_", so "Lock_Red" gives "Red". The parent
+		// name picks the slot, and a gun colour is also stored in gunColor.
+		if (temp.gameObject.name.Contains("Lock_") && temp.gameObject.transform.parent.name.Contains("Gun_")
+			&& !temp.gameObject.GetComponent<MeshRenderer> ().enabled)
+		{
+			netplayer = GlobalVariables.NetPlayer;
+            string temp_string = temp.gameObject.name.Replace("Lock_", "");
+            PlayerGlobalVariables.gunColor = temp_string;
+            netplayer.SetLook ("", "", temp_string, temp_string);
+		}
+        if (temp.gameObject.name.Contains("Lock_") && temp.gameObject.transform.parent.name.Contains("Head_")
+            && !temp.gameObject.GetComponent<MeshRenderer>().enabled)
+        {
+            netplayer = GlobalVariables.NetPlayer;
+            string temp_string = temp.gameObject.name.Replace("Lock_", "");
+            netplayer.SetLook(temp_string, "", "", "");
+        }
+        if (temp.gameObject.name.Contains("Lock_") && temp.gameObject.transform.parent.name.Contains("Body_")
+            && !temp.gameObject.GetComponent<MeshRenderer>().enabled)
+        {
+            netplayer = GlobalVariables.NetPlayer;
+            string temp_string = temp.gameObject.name.Replace("Lock_", "");
+            netplayer.SetLook("", temp_string, "", "");
+        }
+        if (temp.gameObject.name.Contains("Lock_") && temp.gameObject.transform.parent.name.Contains("Build_")
+            && !temp.gameObject.GetComponent<MeshRenderer>().enabled)
+        {
+            netplayer = GlobalVariables.NetPlayer;
+            string temp_string = temp.gameObject.name.Replace("Lock_", "");
+            netplayer.SetWall(temp_string);
+        }
+    }
+
+	/// <summary>
+	/// Only the first Clickable entered is captured, and its text colour is saved for restoring.
+	/// Later ones are still tinted cyan. Lock_ objects are never recoloured.
+	/// </summary>
+	void OnTriggerEnter(Collider other)
+	{
+		if (other.gameObject.tag == "Clickable")
+		{
+			if (oneTime == false)
+			{
+				if (!other.gameObject.name.Contains("Lock_"))
+				{
+					original = other.gameObject.GetComponent<TextMesh> ().color;
+				}
+				temp = other.gameObject;
+				oneTime = true;
+			}
+			if (!other.gameObject.name.Contains("Lock_"))
+			{
+				other.gameObject.GetComponent<TextMesh> ().color = Color.cyan;
+			}
+		}
+	}
+	/// <summary>
+	/// Leaving any Clickable clears the selection, even one that was not captured.
+	/// </summary>
+	void OnTriggerExit(Collider other)
+	{
+		if (other.gameObject.tag == "Clickable")
+		{
+			oneTime = false;
+			if (!other.gameObject.name.Contains("Lock_"))
+			{
+				other.gameObject.GetComponent<TextMesh> ().color = original;
+			}
+			temp = null;
+		}
+	}
+}
