@@ -1,6 +1,4 @@
-using Assets.Scripts;
 using System;
-using Google.ProtocolBuffers.Collections;
 using UnityEngine.UI;
 
 using UnityEngine;

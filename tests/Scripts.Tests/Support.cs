@@ -1,0 +1,55 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Every test starts from an empty engine and cleared static game state, and drives the scripts as
+/// the engine would.
+/// </summary>
+public abstract class SceneTest
+{
+	protected const float Step = 0.02f;
+
+	protected SceneTest()
+	{
+		Host.Reset();
+		foreach (Type type in new[] { typeof(GlobalVariables), typeof(PlayerGlobalVariables), typeof(BattleRoyalVariables) })
+		{
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral))
+			{
+				field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+			}
+			if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+		}
+	}
+
+	protected static void Frame() { Host.Frame(Step); }
+
+	protected static void Press(KeyCode key)
+	{
+		Host.Press(key);
+		Frame();
+	}
+
+	protected static void Enter(Component target, Component other) { target.gameObject.SendMessage("OnTriggerEnter", other.GetComponent<Collider>()); }
+
+	protected static void Exit(Component target, Component other) { target.gameObject.SendMessage("OnTriggerExit", other.GetComponent<Collider>()); }
+
+	protected static void Hit(Component target, GameObject bullet) { target.gameObject.SendMessage("OnCollisionEnter", new Collision(bullet.GetComponent<Collider>())); }
+
+	/// <summary>The pointer the player aims with, as a trigger collider.</summary>
+	protected static GameObject Pointer() { return Scenes.Trigger<BoxCollider>("Pointer").gameObject; }
+
+	protected static string Text(string name) { return GameObject.Find(name).GetComponent<TextMesh>().text; }
+
+	protected static GameObject[] Named(string name)
+	{
+		return UnityEngine.Object.FindObjectsOfType(typeof(GameObject)).Cast<GameObject>().Where(g => g.name == name).ToArray();
+	}
+
+	protected static string Scene() { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; }
+}
