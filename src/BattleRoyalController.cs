@@ -169,9 +169,9 @@ public class BattleRoyalController : MonoBehaviour {
                     playerMap.GetComponent<TextMesh>().text = "Force Field: " + answer2;
                 }
                 
-                // When this holds, the local player is sent back to waiting and counted as the
-                // last one left.
-                if(BattleRoyalVariables.playTimer >= PhotonNetwork.ServerTimestamp + 430000)
+                // 430 seconds after the match was set up, the local player is sent back to waiting
+                // and counted as the last one left.
+                if(PhotonNetwork.ServerTimestamp >= BattleRoyalVariables.playTimer + 430000)
                 {
                     GlobalVariables.NetPlayer.SetState("waiting");
                     GlobalVariables.NetPlayer.SetPlayerQueue(0);

@@ -98,10 +98,12 @@ public class Client : MonoBehaviour {
 	
 	public void Show_Shot () 
     {
+        shot.SetActive(true); // show splat image
 	}
 
     public void Hide_Shot()
     {
+        shot.SetActive(false); // hide splat image
     }
 
     public void Play_Shot()

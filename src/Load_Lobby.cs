@@ -21,9 +21,9 @@ public class Load_Lobby : MonoBehaviour {
     {
         if (counter > 10f)
         {
-            // GetInt returns 0 when the key is absent, so any player without the stored 17 goes to
-            // the tutorial.
-            if (PlayerPrefs.GetInt("Beta_Tutorial") != 17)
+            // GetInt returns 0 when the key is absent, so any player without the 19 that Tutorial
+            // stores goes to the tutorial.
+            if (PlayerPrefs.GetInt("Beta_Tutorial") != 19)
             {
                 SceneManager.LoadScene("Tutorial");
             }

@@ -13,13 +13,13 @@ public class Map1 : MonoBehaviour {
 		map_count.GetComponent<TextMesh>().text = " " + GlobalVariables.map_one_count;
 
 	}
-	void onTriggerStay(Collider other)
+	void OnTriggerStay(Collider other)
 	{
 		if (other.gameObject.name == "Pointer") {
 			GlobalVariables.map_one_count ++;  
 		}
 	}
-	void onTriggerExit(Collider other)
+	void OnTriggerExit(Collider other)
 	{
 		if (other.gameObject.tag == "Player") {
 			

@@ -1082,7 +1082,7 @@ public class NetworkedPlayer : Photon.MonoBehaviour
                         main_gun.GetComponent<Animator>().Play("ShotgunShoot");
                     }
 
-                    if (BattleRoyalVariables.state != "dropping")
+                    if (BattleRoyalVariables.playerState != "dropping")
                     {
                         Get_Player().GetComponent<Client>().Play_Shot();
 

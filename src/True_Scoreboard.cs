@@ -34,7 +34,8 @@ public class True_Scoreboard : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Players are found by the instance name "NetworkedPlayer(Clone)". The count is also stored in
+	/// Players are found by the instance name "NetworkedPlayer(Clone)", and the local player by
+	/// "NetworkedPlayer", the name its Start gives it. The count is also stored in
 	/// GlobalVariables.playercount. Slots past the count keep old entries that are not read.
 	/// </summary>
 	int GetNetworkedPlayers(){
@@ -42,7 +43,7 @@ public class True_Scoreboard : MonoBehaviour {
 		GameObject[] gos = (GameObject[]) GameObject.FindObjectsOfType(typeof (GameObject));
 		foreach (GameObject go in gos) {
 			
-			if(go.name == "NetworkedPlayer(Clone)"){
+			if(go.name == "NetworkedPlayer(Clone)" || go.name == "NetworkedPlayer"){
 				netplayers[player_count] = go.GetComponent<NetworkedPlayer>();
 				player_count++;
 			}

@@ -202,7 +202,7 @@ public class VastParser
             case "firstQuartile":
                 return VastEventType.FirstQuartile;
             case "thirdQuartile":
-                return VastEventType.SecondQuartile;
+                return VastEventType.ThirdQuartile;
             case "fourthQuartile":
                 return VastEventType.FourthQuartile;
             case "complete":

@@ -39,6 +39,7 @@ public class AdTests : SceneTest
 		Assert.Equal(new[] { "http://ads.test/imp1", "http://ads.test/imp2" }, ad.impressionUris);
 		Assert.Equal(2, ad.trackingUris.Count);
 		Assert.Equal("http://ads.test/start", ad.trackingUris[VastEventType.Start]);
+		Assert.Equal("http://ads.test/q3", ad.trackingUris[VastEventType.ThirdQuartile]);
 		Assert.Equal(new[] { "http://ads.test/click" }, ad.clickTrackingUris);
 		Assert.Equal("http://ads.test/site", ad.clickThroughUri);
 		VastMediaFile low = ad.mediaFiles[0], high = ad.mediaFiles[1];
@@ -46,5 +47,17 @@ public class AdTests : SceneTest
 		Assert.Equal(new object[] { "http://ads.test/low.mp4", "progressive", "video/mp4", 500, 640, 360, true, 30.0, 5f },
 			new object[] { low.mediaURI, low.delivery, low.type, low.bitrate, low.width, low.height, low.scalable, low.duration.TotalSeconds, low.skipOffset });
 		Assert.Equal(new object[] { 1200, 1920, false }, new object[] { high.bitrate, high.width, high.scalable });
+	}
+
+	[Fact]
+	public void LobbyLoaderSendsAFinishedPlayerToTheHub()
+	{
+		PlayerPrefs.SetInt("Beta_Tutorial", 19);
+		new GameObject("Loader").AddComponent<Load_Lobby>();
+
+		Host.Run(9.9f, Step);
+		Assert.Equal("", Scene());
+		Host.Run(0.2f, Step);
+		Assert.Equal("TestScene", Scene());
 	}
 }

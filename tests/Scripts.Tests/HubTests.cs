@@ -35,4 +35,45 @@ public class HubTests : SceneTest
 		Assert.Equal(2, balls.Length);
 		foreach (GameObject ball in balls) Assert.Equal(ball.transform.forward * 165, ball.GetComponent<Rigidbody>().velocity);
 	}
+
+	[Fact]
+	public void NoShotWhileDropping()
+	{
+		Scenes.Hub();
+		PlayerGlobalVariables.mode = "shoot";
+		PlayerGlobalVariables.shootCode = KeyCode.Space;
+		Frame();
+		BattleRoyalVariables.playerState = "dropping";
+
+		Press(KeyCode.Space);
+
+		Assert.Empty(Named("PistolPaintBall"));
+	}
+
+	[Fact]
+	public void ScoreboardCountsTheLocalPlayer()
+	{
+		Scenes.Hub();
+		Host.Run(3.1f, Step);
+
+		Assert.Equal("1 Players Online", Text("PlayersOnline"));
+		Assert.StartsWith("      Kills: 0  Deaths: 0", Text("Scoreboard"));
+	}
+
+	[Fact]
+	public void MatchTimesOutAfter430Seconds()
+	{
+		Scenes.Hub();
+		Frame();
+		BattleRoyalVariables.playTimer = PhotonNetwork.ServerTimestamp;
+		BattleRoyalVariables.state = "playing";
+		BattleRoyalVariables.playersLeft = 3;
+		PlayerGlobalVariables.playerMap = "battleRoyale";
+
+		Host.Run(429, 1);
+		Assert.Equal(3, BattleRoyalVariables.playersLeft);
+		Host.Run(2, 1);
+		Assert.Equal(1, BattleRoyalVariables.playersLeft);
+		Assert.Equal("waiting", BattleRoyalVariables.state);
+	}
 }
