@@ -54,34 +54,21 @@ public static class Program
 			}
 			Console.SetOut(console);
 			// Repeated log lines are folded into one with a count.
-			foreach (IGrouping<string, string> run in log.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries).GroupAdjacent())
+			string[] logged = log.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries);
+			for (int i = 0, repeats; i < logged.Length; i += repeats)
 			{
-				Console.WriteLine("  log: " + run.Key + (run.Count() > 1 ? " (x" + run.Count() + ")" : ""));
+				for (repeats = 1; i + repeats < logged.Length && logged[i + repeats] == logged[i]; repeats++) { }
+				Console.WriteLine("  log: " + logged[i] + (repeats > 1 ? " (x" + repeats + ")" : ""));
 			}
 			if (now != before) Console.WriteLine("  scene asked for: " + now);
 			Dictionary<TextMesh, string> texts = Texts();
 			foreach (KeyValuePair<TextMesh, string> text in texts)
 			{
 				string old;
-				if (!shown.TryGetValue(text.Key, out old) || old != text.Value) Console.WriteLine("  " + text.Key.name + ": " + text.Value.Replace("\n", " / "));
+				if (!shown.TryGetValue(text.Key, out old) || old != text.Value) Console.WriteLine("  " + text.Key.name + ": " + (text.Value ?? "").Replace("\n", " / "));
 			}
 			shown = texts;
 		}
-	}
-
-	static IEnumerable<IGrouping<string, string>> GroupAdjacent(this IEnumerable<string> lines)
-	{
-		List<string> run = new List<string>();
-		foreach (string line in lines)
-		{
-			if (run.Count > 0 && run[0] != line)
-			{
-				yield return run.GroupBy(l => l).First();
-				run = new List<string>();
-			}
-			run.Add(line);
-		}
-		if (run.Count > 0) yield return run.GroupBy(l => l).First();
 	}
 
 	static void Touch(GameObject pointer, GameObject other, string message)

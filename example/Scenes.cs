@@ -138,8 +138,6 @@ public static class Scenes
 		camera.AddComponent<Camera>();
 		Trigger<Class>("Pointer", camera);
 
-		NetworkedPlayer local = Player(1, true);
-
 		Obj("Modes").AddComponent<SwitchMode>();
 		Text("Energy", null, "||||||||||||||||||||");
 		foreach (string piece in new[] { "Wall", "Ramp", "Floor" })
@@ -150,7 +148,6 @@ public static class Scenes
 			GameObject useable = Mesh("Useable" + piece, null, Mat("Wood", Color.white)).gameObject;
 			useable.AddComponent<BoxCollider>().enabled = false;
 		}
-		local.buildDetector.AddComponent<Build>();
 
 		Text("Stats_Level").gameObject.AddComponent<CalculateLevel>();
 		CalculateLevel level = GameObject.Find("Stats_Level").GetComponent<CalculateLevel>();
@@ -185,7 +182,11 @@ public static class Scenes
 		royale.storm.transform.localScale = new Vector3(27, 27, 20);
 		Text("UIResult").gameObject.AddComponent<MeshRenderer>().enabled = false;
 
+		// The networked player is made once connected, after the scene's own objects, and carries
+		// the builder on its build detector.
 		PhotonNetwork.ConnectUsingSettings("1");
+		NetworkedPlayer local = Player(1, true);
+		local.buildDetector.AddComponent<Build>();
 		return local;
 	}
 

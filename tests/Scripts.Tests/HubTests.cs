@@ -16,6 +16,7 @@ public class HubTests : SceneTest
 		Assert.Same(camera, player.transform.parent);
 		Assert.Same(player, GlobalVariables.NetPlayer);
 		Assert.Equal(100, PlayerPrefs.GetInt("Coins"));
+		Assert.Equal(1, PlayerGlobalVariables.level);
 		Assert.Equal("Grey", player.Pistol_Mesh.GetComponent<MeshRenderer>().materials[1].name);
 		Assert.Equal("Grey", PlayerGlobalVariables.BuildColor.name);
 	}
