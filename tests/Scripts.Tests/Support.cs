@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -14,16 +15,16 @@ public abstract class SceneTest
 {
 	protected const float Step = 0.02f;
 
+	static readonly FieldInfo[] GameState = new[] { typeof(GlobalVariables), typeof(PlayerGlobalVariables), typeof(BattleRoyalVariables) }
+		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)).Where(f => !f.IsLiteral).ToArray();
+	static readonly object[] Initial = GameState.Select(f => f.GetValue(null)).ToArray();
+
 	protected SceneTest()
 	{
 		Host.Reset();
-		foreach (Type type in new[] { typeof(GlobalVariables), typeof(PlayerGlobalVariables), typeof(BattleRoyalVariables) })
+		for (int i = 0; i < GameState.Length; i++)
 		{
-			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral))
-			{
-				field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
-			}
-			if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+			GameState[i].SetValue(null, Initial[i] is IList ? Activator.CreateInstance(Initial[i].GetType()) : Initial[i]);
 		}
 	}
 
@@ -35,9 +36,9 @@ public abstract class SceneTest
 		Frame();
 	}
 
-	protected static void Enter(Component target, Component other) { target.gameObject.SendMessage("OnTriggerEnter", other.GetComponent<Collider>()); }
+	protected static void Enter(Component target, GameObject other) { target.gameObject.SendMessage("OnTriggerEnter", other.GetComponent<Collider>()); }
 
-	protected static void Exit(Component target, Component other) { target.gameObject.SendMessage("OnTriggerExit", other.GetComponent<Collider>()); }
+	protected static void Exit(Component target, GameObject other) { target.gameObject.SendMessage("OnTriggerExit", other.GetComponent<Collider>()); }
 
 	protected static void Hit(Component target, GameObject bullet) { target.gameObject.SendMessage("OnCollisionEnter", new Collision(bullet.GetComponent<Collider>())); }
 
