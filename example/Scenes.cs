@@ -129,8 +129,8 @@ public static class Scenes
 		client.shot = Obj("Shot", player);
 		client.shot_sound = Obj("ShotSound", player).AddComponent<AudioSource>();
 		client.splat = Obj("SplatSound", player).AddComponent<AudioSource>();
-		client.BuildCenter = Obj("BuildCenter").transform;
 		client.BuildColliders = Obj("BuildColliders").transform;
+		client.BuildCenter = Obj("BuildCenter", client.BuildColliders.gameObject).transform;
 		foreach (string slot in new[] { "Wall", "Ramp", "Floor" }) Trigger<BoxCollider>(slot, client.BuildColliders.gameObject);
 		player.AddComponent<BattleRoyalTrigger>();
 		GameObject camera = Obj("Main Camera", player);

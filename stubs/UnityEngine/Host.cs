@@ -65,13 +65,17 @@ namespace UnityEngine
 
 		public static void SetAxis(string axisName, float value) { Input.axes[axisName] = value; }
 
-		/// <summary>Empties the scene, time, input, PlayerPrefs, the scene request and the network.</summary>
+		/// <summary>
+		/// Empties the scene, time, input, PlayerPrefs, the scene request and the network, and seeds
+		/// Random so that runs repeat.
+		/// </summary>
 		public static void Reset()
 		{
 			foreach (GameObject g in Scene.objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			Scene.objects.Clear();
 			Scene.pendingDestroys.Clear();
 			Scene.invokes.Clear();
+			Random.seed = 1;
 			Time.time = 0;
 			Time.deltaTime = 0;
 			Input.pressed.Clear();
