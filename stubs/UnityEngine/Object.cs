@@ -28,11 +28,6 @@ namespace UnityEngine
 		public override bool Equals(object o) { return o is Object ? this == (Object)o : o == null && destroyed; }
 		public override int GetHashCode() { return base.GetHashCode(); }
 
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			return (T)(Object)Scene.Clone((GameObject)(Object)original);
-		}
-
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
 			GameObject copy = Scene.Clone((GameObject)(Object)original);
