@@ -51,7 +51,7 @@ public class TutorialTests : SceneTest
 		Assert.Equal("English", GlobalVariables.Language);
 		Assert.Equal("English", PlayerPrefs.GetString("Language"));
 		Assert.False(label.LanguageStage.activeSelf);
-		Assert.StartsWith("Welcome to VR Paintball!", Text("Talk"));
+		Assert.EndsWith("Shoot 'I Am Ready' to continue the tutorial.", Text("Talk"));
 		Assert.True(tutorial.stage1.activeSelf);
 	}
 
