@@ -149,8 +149,7 @@ public static class Scenes
 			useable.AddComponent<BoxCollider>().enabled = false;
 		}
 
-		Text("Stats_Level").gameObject.AddComponent<CalculateLevel>();
-		CalculateLevel level = GameObject.Find("Stats_Level").GetComponent<CalculateLevel>();
+		CalculateLevel level = Text("Stats_Level").gameObject.AddComponent<CalculateLevel>();
 		level.Level = level.gameObject;
 		level.Stats = Text("Stats").gameObject;
 		level.EXP = Text("EXP").gameObject;

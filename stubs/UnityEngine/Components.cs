@@ -169,8 +169,7 @@ namespace UnityEngine
 			float best = float.MaxValue;
 			foreach (BoxCollider box in Scene.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<BoxCollider>()).Where(b => b.enabled))
 			{
-				Vector3 scale = box.transform.localScale;
-				for (Transform p = box.transform.parent; p != null; p = p.parent) scale = new Vector3(scale.x * p.localScale.x, scale.y * p.localScale.y, scale.z * p.localScale.z);
+				Vector3 scale = box.transform.lossyScale;
 				Vector3 c = box.transform.position + new Vector3(box.center.x * scale.x, box.center.y * scale.y, box.center.z * scale.z);
 				float[] o = { origin.x, origin.y, origin.z }, d = { dir.x, dir.y, dir.z }, mid = { c.x, c.y, c.z };
 				float[] half = { Math.Abs(box.size.x * scale.x) / 2, Math.Abs(box.size.y * scale.y) / 2, Math.Abs(box.size.z * scale.z) / 2 };

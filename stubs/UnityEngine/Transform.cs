@@ -18,7 +18,7 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
 		public Quaternion localRotation { get { return localRot; } set { localRot = value.Normalized(); } }
 
-		Vector3 lossyScale
+		internal Vector3 lossyScale
 		{
 			get
 			{

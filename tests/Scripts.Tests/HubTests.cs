@@ -344,13 +344,6 @@ public class HubTests : SceneTest
 		Assert.Equal(new string('|', 20), Text("Energy"));
 	}
 
-	static GameObject Ball(string name)
-	{
-		GameObject ball = new GameObject(name);
-		ball.AddComponent<SphereCollider>();
-		return ball;
-	}
-
 	static BuildDamage Structure(string name)
 	{
 		BuildDamage structure = Scenes.Mesh(name).gameObject.AddComponent<BuildDamage>();

@@ -127,13 +127,6 @@ public class StoreAndPracticeTests : SceneTest
 	/// <summary>The paintballs fired, which carry a rigidbody.</summary>
 	static GameObject[] Balls() { return Named("PaintBall(Clone)").Where(b => b.GetComponent<Rigidbody>() != null).ToArray(); }
 
-	static GameObject Ball()
-	{
-		GameObject ball = Obj("PaintBall(Clone)");
-		ball.AddComponent<SphereCollider>();
-		return ball;
-	}
-
 	[Fact]
 	public void PracticeGunFiresSwitchesAndSpawnsDummies()
 	{

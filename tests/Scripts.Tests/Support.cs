@@ -42,6 +42,14 @@ public abstract class SceneTest
 
 	protected static void Hit(Component target, GameObject bullet) { target.gameObject.SendMessage("OnCollisionEnter", new Collision(bullet.GetComponent<Collider>())); }
 
+	/// <summary>A paintball as another object meets it: a named object with a collider.</summary>
+	protected static GameObject Ball(string name = "PaintBall(Clone)")
+	{
+		GameObject ball = new GameObject(name);
+		ball.AddComponent<SphereCollider>();
+		return ball;
+	}
+
 	/// <summary>The pointer the player aims with, as a trigger collider.</summary>
 	protected static GameObject Pointer() { return Scenes.Trigger<BoxCollider>("Pointer").gameObject; }
 

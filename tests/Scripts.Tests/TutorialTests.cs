@@ -265,8 +265,7 @@ public class TutorialTests : SceneTest
 	[Fact]
 	public void ThirdTargetHitMovesToStageThree()
 	{
-		GameObject ball = new GameObject("PaintBall(Clone)");
-		ball.AddComponent<SphereCollider>();
+		GameObject ball = Ball();
 		Tutorial_Shooting[] targets = Enumerable.Range(1, 3).Select(i => new GameObject("Target" + i).AddComponent<Tutorial_Shooting>()).ToArray();
 
 		Hit(targets[0], ball);
