@@ -36,8 +36,10 @@ public static class Program
 				GameObject pointer = GameObject.Find("Pointer");
 				GameObject target = GameObject.Find(words[1]);
 				if (pointed != null) Touch(pointer, pointed, "OnTriggerExit");
-				if (target != null) Touch(pointer, target, "OnTriggerEnter");
-				pointed = target;
+				// The engine sends no trigger message to an object whose collider is off.
+				Collider collider = target != null ? target.GetComponent<Collider>() : null;
+				pointed = collider != null && collider.enabled ? target : null;
+				if (pointed != null) Touch(pointer, pointed, "OnTriggerEnter");
 			}
 			else if (words[0] != "")
 			{

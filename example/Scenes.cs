@@ -165,7 +165,9 @@ public static class Scenes
 		{
 			Mesh("Red" + gun + "Back");
 			Mesh("Green" + gun + "Back").enabled = false;
-			Menu("Choose" + gun, gun).gameObject.GetComponent<MeshRenderer>().enabled = false;
+			TextMesh choose = Menu("Choose" + gun, gun);
+			choose.gameObject.GetComponent<MeshRenderer>().enabled = false;
+			choose.gameObject.GetComponent<BoxCollider>().enabled = false;
 			Mesh(gun + "Lock");
 			Menu(gun + "Unlock", "Unlock " + gun + " (1000 Coins)");
 		}

@@ -74,6 +74,7 @@ public class NPC : MonoBehaviour {
             isDead = false;
             Destroy(dummy);
             walking = false;
+            return;
         }
 
         if (isDead)

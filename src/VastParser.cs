@@ -80,7 +80,7 @@ public class VastParser
                 continue;
             }
 
-            XmlNodeList trackingNode = linear.SelectNodes("//Tracking");
+            XmlNodeList trackingNode = linear.SelectNodes(".//Tracking");
             if (trackingNode != null && trackingNode.Count > 0)
             {
                 foreach (XmlNode track in trackingNode)
@@ -102,7 +102,7 @@ public class VastParser
             // The list is replaced for every Linear creative, so only the last creative's
             // click-tracking URIs remain.
             vastData.clickTrackingUris = new List<String>();
-            XmlNodeList clickTrackingNode = linear.SelectNodes("//ClickTracking");
+            XmlNodeList clickTrackingNode = linear.SelectNodes(".//ClickTracking");
             if (clickTrackingNode != null && clickTrackingNode.Count > 0)
             {
                 foreach (XmlNode clickTrack in clickTrackingNode)
@@ -111,7 +111,7 @@ public class VastParser
                 }
             }
 
-            XmlNode clickThroughNode = linear.SelectSingleNode("//ClickThrough");
+            XmlNode clickThroughNode = linear.SelectSingleNode(".//ClickThrough");
             if (clickThroughNode != null)
             {
                 vastData.clickThroughUri = ParseNodeValue(clickThroughNode);

@@ -50,6 +50,21 @@ public class AdTests : SceneTest
 	}
 
 	[Fact]
+	public void EachLinearCreativeGivesOnlyItsOwnTrackingAndClicks()
+	{
+		VastData ad = VastParser.Parse(@"<VAST version=""3.0""><Ad><InLine><Creatives>
+<Creative><CompanionAds><Companion><TrackingEvents><Tracking event=""creativeView"">http://ads.test/banner-view</Tracking></TrackingEvents></Companion></CompanionAds></Creative>
+<Creative><Linear><TrackingEvents><Tracking event=""creativeView"">http://ads.test/view</Tracking></TrackingEvents>
+<VideoClicks><ClickThrough>http://ads.test/site1</ClickThrough><ClickTracking>http://ads.test/click1</ClickTracking></VideoClicks></Linear></Creative>
+<Creative><Linear><VideoClicks><ClickThrough>http://ads.test/site2</ClickThrough><ClickTracking>http://ads.test/click2</ClickTracking></VideoClicks></Linear></Creative>
+</Creatives></InLine></Ad></VAST>");
+
+		Assert.Equal("http://ads.test/view", ad.trackingUris[VastEventType.CreativeView]);
+		Assert.Equal(new[] { "http://ads.test/click2" }, ad.clickTrackingUris);
+		Assert.Equal("http://ads.test/site2", ad.clickThroughUri);
+	}
+
+	[Fact]
 	public void AdLoadingScreenShowsProgress()
 	{
 		Load_Ad screen = Scenes.Text("Bar").gameObject.AddComponent<Load_Ad>();

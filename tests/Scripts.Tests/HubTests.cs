@@ -20,7 +20,8 @@ public class HubTests : SceneTest
 	static GameObject Point(string name)
 	{
 		GameObject target = GameObject.Find(name);
-		Enter(GameObject.Find("Pointer").GetComponent<Class>(), target);
+		// The engine sends no trigger message to an object whose collider is off.
+		if (target.GetComponent<Collider>().enabled) Enter(GameObject.Find("Pointer").GetComponent<Class>(), target);
 		return target;
 	}
 
@@ -58,19 +59,19 @@ public class HubTests : SceneTest
 	public void PointerMenuChoosesUnlocksAndOpensACrate()
 	{
 		NetworkedPlayer player = Hub();
-		Point("ChooseSniper");
-		Assert.Equal(Color.cyan, GameObject.Find("ChooseSniper").GetComponent<TextMesh>().color);
-		Press(KeyCode.Space);
-		Assert.Equal("sniper", player.GetGun());
-		Exit(GameObject.Find("Pointer").GetComponent<Class>(), GameObject.Find("ChooseSniper"));
-
 		PlayerPrefs.SetInt("Coins", 1100);
-		Point("ShotgunUnlock");
+		GameObject unlock = Point("ShotgunUnlock");
 		Press(KeyCode.Space);
 		Assert.Equal(100, PlayerPrefs.GetInt("Coins"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Shotgun"));
 		Assert.True(GameObject.Find("ChooseShotgun").GetComponent<MeshRenderer>().enabled);
 		Assert.Null(GameObject.Find("ShotgunLock"));
+		Exit(GameObject.Find("Pointer").GetComponent<Class>(), unlock);
+
+		Point("ChooseShotgun");
+		Assert.Equal(Color.cyan, GameObject.Find("ChooseShotgun").GetComponent<TextMesh>().color);
+		Press(KeyCode.Space);
+		Assert.Equal("shotgun", player.GetGun());
 		Exit(GameObject.Find("Pointer").GetComponent<Class>(), GameObject.Find("ChooseShotgun"));
 
 		Point("OpenLootCrate");
@@ -78,6 +79,15 @@ public class HubTests : SceneTest
 		Assert.Equal(0, PlayerPrefs.GetInt("Coins"));
 		Assert.Equal("open_crate", Scene());
 		Assert.False(PhotonNetwork.connectedAndReady);
+	}
+
+	[Fact]
+	public void ALockedClassCannotBeChosen()
+	{
+		NetworkedPlayer player = Hub();
+		Point("ChooseAssault");
+		Press(KeyCode.Space);
+		Assert.Equal("pistol", player.GetGun());
 	}
 
 	[Fact]

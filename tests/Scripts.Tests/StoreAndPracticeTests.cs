@@ -261,6 +261,7 @@ public class StoreAndPracticeTests : SceneTest
 		Assert.NotNull(GameObject.Find("Opponent"));
 		Host.Run(0.2f, Step);
 		Assert.Null(GameObject.Find("Opponent"));
+		Assert.Empty(Balls());
 	}
 
 	static Training_Dummy Dummy()
