@@ -33,13 +33,7 @@ public static class Program
 			}
 			else if (words[0] == "point")
 			{
-				GameObject pointer = GameObject.Find("Pointer");
-				GameObject target = GameObject.Find(words[1]);
-				if (pointed != null) Touch(pointer, pointed, "OnTriggerExit");
-				// The engine sends no trigger message to an object whose collider is off.
-				Collider collider = target != null ? target.GetComponent<Collider>() : null;
-				pointed = collider != null && collider.enabled ? target : null;
-				if (pointed != null) Touch(pointer, pointed, "OnTriggerEnter");
+				pointed = Scenes.Point(pointed, words[1]);
 			}
 			else if (words[0] != "")
 			{
@@ -71,12 +65,6 @@ public static class Program
 			}
 			shown = texts;
 		}
-	}
-
-	static void Touch(GameObject pointer, GameObject other, string message)
-	{
-		pointer.SendMessage(message, other.GetComponent<Collider>());
-		other.SendMessage(message, pointer.GetComponent<Collider>());
 	}
 
 	static Dictionary<TextMesh, string> Texts()

@@ -191,6 +191,27 @@ public static class Scenes
 		return local;
 	}
 
+	/// <summary>
+	/// Moves the pointer from what it touches to the object named, both sides getting the trigger
+	/// messages. The engine sends none to an object whose collider is off. Returns what it touches.
+	/// </summary>
+	public static GameObject Point(GameObject pointed, string name)
+	{
+		GameObject pointer = GameObject.Find("Pointer");
+		if (pointed != null) Touch(pointer, pointed, "OnTriggerExit");
+		GameObject target = GameObject.Find(name);
+		Collider collider = target != null ? target.GetComponent<Collider>() : null;
+		pointed = collider != null && collider.enabled ? target : null;
+		if (pointed != null) Touch(pointer, pointed, "OnTriggerEnter");
+		return pointed;
+	}
+
+	static void Touch(GameObject pointer, GameObject other, string message)
+	{
+		pointer.SendMessage(message, other.GetComponent<Collider>());
+		other.SendMessage(message, pointer.GetComponent<Collider>());
+	}
+
 	static TextMesh Menu(string name, string label)
 	{
 		TextMesh entry = Text(name, null, label);

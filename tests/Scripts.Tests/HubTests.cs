@@ -17,13 +17,7 @@ public class HubTests : SceneTest
 		return player;
 	}
 
-	static GameObject Point(string name)
-	{
-		GameObject target = GameObject.Find(name);
-		// The engine sends no trigger message to an object whose collider is off.
-		if (target.GetComponent<Collider>().enabled) Enter(GameObject.Find("Pointer").GetComponent<Class>(), target);
-		return target;
-	}
+	static GameObject Point(string name) { return Scenes.Point(null, name); }
 
 	[Fact]
 	public void ClientJoinsTheLobbyAndTheRoomOnce()
