@@ -99,6 +99,7 @@ public class BattleRoyalController : MonoBehaviour {
         royaleInGameTimer = 0;
         royaleTimer = 0;
         playTimer = 0;
+        newScale = 27;
         royaleTimerBool = false;
         GameObject resultText = GameObject.Find("UIResult");
         resultText.GetComponent<MeshRenderer>().enabled = false;

@@ -134,12 +134,15 @@ public class Build : MonoBehaviour
             buildMode = 2;
         }
 
-        // Leaving build mode clears the previews once. reset stays true until structureCode is
-        // pressed again.
+        // Leaving build mode clears the previews once; being in build mode arms it again.
         if (!reset && (PlayerGlobalVariables.mode != "build"))
         {
             resetBuild();
             reset = true;
+        }
+        else if (PlayerGlobalVariables.mode == "build")
+        {
+            reset = false;
         }
 
 
@@ -149,7 +152,7 @@ public class Build : MonoBehaviour
         {
             if ((buildMode == 0) && (Input.GetKeyDown(PlayerGlobalVariables.buildCode))
                 && (hovered == true) && (tempWall != null) && (actualWall.GetComponent<CheckBuild>().getBuild() == true)
-                && (PlayerGlobalVariables.energy > 0))
+                && (PlayerGlobalVariables.energy >= 2))
             {
                 SubtractEnergy();
                 //build the wall with the selected color and the set rotation
@@ -163,7 +166,7 @@ public class Build : MonoBehaviour
             }
             if ((buildMode == 1) && Input.GetKeyDown(PlayerGlobalVariables.buildCode)
                 && (hovered == true) && (tempRamp != null) && (actualRamp.GetComponent<CheckBuild>().getBuild() == true)
-                && (PlayerGlobalVariables.energy > 0))
+                && (PlayerGlobalVariables.energy >= 2))
             {
                 SubtractEnergy();
                 //Build the Ramp with the selected color and the set rotation
@@ -175,7 +178,7 @@ public class Build : MonoBehaviour
             }
             if ((buildMode == 2) && Input.GetKeyDown(PlayerGlobalVariables.buildCode)
                 && (hovered == true) && (tempFloor != null) && (actualFloor.GetComponent<CheckBuild>().getBuild() == true)
-                && (PlayerGlobalVariables.energy > 0))
+                && (PlayerGlobalVariables.energy >= 2))
             {
                 SubtractEnergy();
                 //Build the floor with the selected color and the set rotation

@@ -213,7 +213,7 @@ public class Client : MonoBehaviour {
             {
                 PhotonNetwork.JoinLobby();
             }
-            PhotonNetwork.ReJoinRoom("Cardboard_Networking");
+            PhotonNetwork.JoinOrCreateRoom("Cardboard_Networking", null, null);
             alreadyConnected = true;
         }
     }

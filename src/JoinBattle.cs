@@ -85,12 +85,13 @@ public class JoinBattle : MonoBehaviour {
             }
 
             
-            // After 15 seconds without a dash, the health bar is set to 0 and the player goes back
-            // to waiting.
+            // After 15 seconds without a dash, the hidden players are shown again, the health bar
+            // is set to 0 and the player goes back to waiting.
             if (dropCounter > 15)
             {
                 ((Renderer)result.GetComponent<MeshRenderer>()).enabled = false;
                 dropCounter = 0;
+                ShowAllPlayers();
                 GlobalVariables.NetPlayer.Send_Healthbar_Updates(0);
 
                 BattleRoyalVariables.playerState = "waiting";

@@ -267,6 +267,10 @@ public class NetworkedPlayer : Photon.MonoBehaviour
             Gun_Sniper.SetActive(true);
 
         }
+        if (main_gun == Gun_Shotgun)
+        {
+            Gun_Shotgun.SetActive(true);
+        }
         headMask.SetActive(true);
 
         if (photonView.isMine)
@@ -328,7 +332,7 @@ public class NetworkedPlayer : Photon.MonoBehaviour
     {
         string health = healthbar.GetComponent<TextMesh>().text;
         bool dead = false;
-        if (health.Length - damage < 0)
+        if (health.Length - damage <= 0)
         {
             if (GlobalVariables.playercount > 1)
             {
@@ -345,7 +349,7 @@ public class NetworkedPlayer : Photon.MonoBehaviour
 
             health = healthbar.GetComponent<TextMesh>().text;
             //If Player Dead
-            if (health.Length - damage < 0)
+            if (health.Length - damage <= 0)
             {
                 health = string.Empty;
                 if (GlobalVariables.playercount > 1)
@@ -534,7 +538,7 @@ public class NetworkedPlayer : Photon.MonoBehaviour
     public void DropGun(string playerClass, Vector3 pos)
     {
         GameObject gun = GameObject.Find(playerClass + "Drop");
-        GameObject drop = Instantiate(gun, new Vector3(pos.x, pos.y - 1, pos.z), new Quaternion(0, 0, 0, 0));
+        GameObject drop = Instantiate(gun, new Vector3(pos.x, pos.y - 1, pos.z), Quaternion.identity);
         Destroy(drop, 30);
         if (photonView.isMine)
         {
@@ -826,10 +830,11 @@ public class NetworkedPlayer : Photon.MonoBehaviour
         {
             head_mask = GameObject.Find("Store_Heads2_" + head);
         }
+        headMask.GetComponent<Renderer>().material = head_mask.GetComponent<MeshRenderer>().materials[1];
 
         if (photonView.isMine)
         {
-            photonView.RPC("SetLook", PhotonTargets.OthersBuffered, head);
+            photonView.RPC("SetHead", PhotonTargets.OthersBuffered, head, num);
         }
     }
 

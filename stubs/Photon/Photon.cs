@@ -45,6 +45,10 @@ public class Room
 	public string Name;
 }
 
+public class RoomOptions { }
+
+public class TypedLobby { }
+
 /// <summary>
 /// One copy of a networked object. isMine and viewID are set by whoever makes the object; the copies
 /// with the same viewID stand for the other players' machines.
@@ -130,7 +134,7 @@ public static class PhotonNetwork
 	public static bool ConnectUsingSettings(string gameVersion) { connectedAndReady = true; return true; }
 	public static bool JoinLobby() { insideLobby = connectedAndReady; return insideLobby; }
 	public static bool LeaveLobby() { insideLobby = false; return true; }
-	public static bool ReJoinRoom(string roomName) { room = new Room { Name = roomName }; return true; }
+	public static bool JoinOrCreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby) { room = new Room { Name = roomName }; return true; }
 	public static bool LeaveRoom(bool becomeInactive) { room = null; return true; }
 
 	public static void Disconnect()

@@ -78,6 +78,54 @@ public class HubMoreTests : SceneTest
 	}
 
 	[Fact]
+	public void DamageEqualToTheHealthLeftKills()
+	{
+		NetworkedPlayer player = Hub();
+		NetworkedPlayer other = Scenes.Player(2, false);
+		Host.Run(3.1f, Step);
+		PlayerGlobalVariables.playerMap = "battleRoyale";
+
+		other.healthbar.GetComponent<TextMesh>().text = new string('|', 8);
+		HitBy<SphereCollider>(player, other);
+		Assert.Equal(2, PlayerGlobalVariables.kills);
+
+		player.healthbar.GetComponent<TextMesh>().text = new string('|', 8);
+		HitBy<SphereCollider>(other, player);
+		Assert.Equal(2, PlayerGlobalVariables.deaths);
+		Assert.Equal("BattleRoyaleSpectate", PlayerGlobalVariables.playerMap);
+	}
+
+	[Fact]
+	public void TheOthersSeeTheShotgunAgainAfterTheRespawn()
+	{
+		NetworkedPlayer player = Hub();
+		NetworkedPlayer copy = Scenes.Player(1, false);
+		new GameObject("ShotgunDrop");
+		Frame();
+		player.Switch_Guns("Shotgun");
+		player.Send_Healthbar_Updates(0);
+		Assert.False(copy.Gun_Shotgun.activeSelf);
+
+		Host.Run(5.2f, Step);
+		Assert.Equal("Lobby", PlayerGlobalVariables.playerMap);
+		Assert.True(copy.Gun_Shotgun.activeSelf);
+	}
+
+	[Fact]
+	public void ChosenHeadIsWornHereAndByTheCopies()
+	{
+		NetworkedPlayer player = Hub();
+		NetworkedPlayer copy = Scenes.Player(1, false);
+		Scenes.Mesh("Store_Heads2_3", null, Scenes.Mat("Base", Color.white), Scenes.Mat("Crown", Color.red));
+		Frame();
+
+		player.SetHead(3, 1);
+
+		Assert.Equal("Crown", player.headMask.GetComponent<MeshRenderer>().material.name);
+		Assert.Equal("Crown", copy.headMask.GetComponent<MeshRenderer>().material.name);
+	}
+
+	[Fact]
 	public void DroppedGunIsPickedUpOnlyByAVisibleAvatar()
 	{
 		NetworkedPlayer player = Hub();
@@ -168,7 +216,7 @@ public class HubMoreTests : SceneTest
 	{
 		PhotonNetwork.ConnectUsingSettings("1");
 		PhotonNetwork.JoinLobby();
-		PhotonNetwork.ReJoinRoom("Cardboard_Networking");
+		PhotonNetwork.JoinOrCreateRoom("Cardboard_Networking", null, null);
 		LoadCrateScene entry = MenuEntry<LoadCrateScene>("Store");
 		entry.headsetWarning = new GameObject("Warning");
 		entry.headsetWarning.SetActive(false);

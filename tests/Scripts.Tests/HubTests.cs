@@ -348,6 +348,17 @@ public class HubTests : SceneTest
 		Assert.Equal(new string('|', 20), Text("Energy"));
 	}
 
+	[Fact]
+	public void LeavingBuildModeClearsThePreviewEachTime()
+	{
+		NetworkedPlayer player = Hub();
+		GameObject wall = HoverWall(player, "tl", "tr");
+		Assert.Equal(new Vector3(0, 0, 6), wall.transform.position);
+
+		Press(KeyCode.Space);
+		Assert.Equal(Vector3.zero, wall.transform.position);
+	}
+
 	static BuildDamage Structure(string name)
 	{
 		BuildDamage structure = Scenes.Mesh(name).gameObject.AddComponent<BuildDamage>();
@@ -459,15 +470,19 @@ public class HubTests : SceneTest
 	public void NoDashForFifteenSecondsEliminatesAndTheSpectatorReturns()
 	{
 		NetworkedPlayer player = Royale();
+		NetworkedPlayer other = Scenes.Player(2, false);
 		Vector3 lobby = GameObject.Find("Player").transform.position;
 		Drop();
 		BattleRoyalVariables.playersLeft = 4;
 		Host.Run(14.9f, Step);
 		Assert.Equal("0 seconds to drop before elimination!", Text("UIResult"));
 		Assert.Equal("dropping", BattleRoyalVariables.playerState);
+		Assert.False(other.avatar.activeSelf);
 
 		Host.Run(0.2f, Step);
 		Assert.Equal("BattleRoyaleSpectate", PlayerGlobalVariables.playerMap);
+		Assert.True(other.avatar.activeSelf);
+		Assert.False(player.avatar.activeSelf);
 		Assert.Equal("", player.healthbar.GetComponent<TextMesh>().text);
 		Assert.Single(Named("PistolDrop(Clone)"));
 		Assert.Equal("You placed 4!", Text("UIResult"));
@@ -508,5 +523,17 @@ public class HubTests : SceneTest
 		Assert.Equal("Force Field is coming!", Text("PlayerMap"));
 		Assert.Equal(26, GameObject.Find("Storm").transform.localScale.x, 1);
 		Assert.Equal(20, GameObject.Find("Storm").transform.localScale.z);
+
+		// The last one left wins, leaves the arena, and the next match's storm starts full size.
+		BattleRoyalVariables.playersLeft = 1;
+		Host.Run(15, 0.5f);
+		Assert.Equal("Lobby", PlayerGlobalVariables.playerMap);
+		BattleRoyalVariables.playersLeft = 0;
+		Frame();
+		Drop();
+		BattleRoyalVariables.playersLeft = 3;
+		Press(KeyCode.D);
+		Host.Run(125, 0.5f);
+		Assert.InRange(GameObject.Find("Storm").transform.localScale.x, 26.4f, 26.6f);
 	}
 }
