@@ -132,6 +132,8 @@ public class Class : MonoBehaviour {
 				lock_Assault.SetActive (false);
 				GameObject unlock_Assault = GameObject.Find ("AssaultUnlock");
 				unlock_Assault.SetActive (false);
+				// The hidden button sends no trigger exit, so the selection is cleared here.
+				oneTime = false;
 			}
 		}
 		else if (temp.gameObject.name == "SniperUnlock")
@@ -149,6 +151,7 @@ public class Class : MonoBehaviour {
 				lock_Sniper.SetActive (false);
 				GameObject unlock_Sniper = GameObject.Find ("SniperUnlock");
 				unlock_Sniper.SetActive (false);
+				oneTime = false;
 			}
 		}
 		else if (temp.gameObject.name == "ShotgunUnlock")
@@ -166,6 +169,7 @@ public class Class : MonoBehaviour {
 				lock_Shotgun.SetActive (false);
 				GameObject unlock_Shotgun = GameObject.Find ("ShotgunUnlock");
 				unlock_Shotgun.SetActive (false);
+				oneTime = false;
 			}
 		}
 		// A Lock_ entry acts only while its mesh is hidden, which ColorPallete does for owned

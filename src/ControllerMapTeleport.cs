@@ -43,15 +43,15 @@ public class ControllerMapTeleport : MonoBehaviour {
             controllerTimeout = 0;
             if (GlobalVariables.Language == "Chinese")
             {
-                select_text.GetComponent<TextMesh>().text = "选择一个拍摄按钮（看这里）";
+                select_text.GetComponent<TextMesh>().text = "选择一个传送按钮（看这里）";
             }
             else if (GlobalVariables.Language == "Japanese")
             {
-                select_text.GetComponent<TextMesh>().text = "撮影ボタンを選択（ここを見てください）";
+                select_text.GetComponent<TextMesh>().text = "テレポートボタンを選択（ここを見てください）";
             }
             else if (GlobalVariables.Language == "Spanish")
             {
-                select_text.GetComponent<TextMesh>().text = "Selecciona un botón de disparar(mira aquí)";
+                select_text.GetComponent<TextMesh>().text = "Selecciona un botón de Teleport(mira aquí)";
             }
             else if (GlobalVariables.Language == "English")
             {
@@ -59,7 +59,7 @@ public class ControllerMapTeleport : MonoBehaviour {
             }
             else if (GlobalVariables.Language == "Portuguese")
             {
-                select_text.GetComponent<TextMesh>().text = "Selecione um botão de gravação (veja aqui)";
+                select_text.GetComponent<TextMesh>().text = "Selecione um botão de Teleport (veja aqui)";
             }
             else
             {
@@ -89,15 +89,15 @@ public class ControllerMapTeleport : MonoBehaviour {
             controllerTimeout = 0;
             if (GlobalVariables.Language == "Chinese")
             {
-                select_text.GetComponent<TextMesh>().text = "选择一个拍摄按钮（看这里）";
+                select_text.GetComponent<TextMesh>().text = "选择一个传送按钮（看这里）";
             }
             else if (GlobalVariables.Language == "Japanese")
             {
-                select_text.GetComponent<TextMesh>().text = "撮影ボタンを選択（ここを見てください）";
+                select_text.GetComponent<TextMesh>().text = "テレポートボタンを選択（ここを見てください）";
             }
             else if (GlobalVariables.Language == "Spanish")
             {
-                select_text.GetComponent<TextMesh>().text = "Selecciona un botón de disparar(mira aquí)";
+                select_text.GetComponent<TextMesh>().text = "Selecciona un botón de Teleport(mira aquí)";
             }
             else if (GlobalVariables.Language == "English")
             {
@@ -105,7 +105,7 @@ public class ControllerMapTeleport : MonoBehaviour {
             }
             else if (GlobalVariables.Language == "Portuguese")
             {
-                select_text.GetComponent<TextMesh>().text = "Selecione um botão de gravação (veja aqui)";
+                select_text.GetComponent<TextMesh>().text = "Selecione um botão de Teleport (veja aqui)";
             }
             else
             {

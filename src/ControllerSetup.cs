@@ -23,6 +23,10 @@ public class ControllerSetup : MonoBehaviour {
     // Use this for initialization
     void Start () {
         stage = 1;
+        // The button moves to each stage's place as that stage is shown.
+        pos2 = stage2.transform.position;
+        pos3 = stage3.transform.position;
+        pos4 = stage4.transform.position;
     }
 	
 	// Update is called once per frame

@@ -42,7 +42,8 @@ public class Language_Selection : MonoBehaviour {
         }
 
 
-        if (GlobalVariables.stage == 2)
+        // Only the label being gazed at sets the language.
+        if (GlobalVariables.stage == 2 && selected)
         {
             // check what language the player set
             if(select_text.GetComponent<TextMesh>().text == "English (Look to Select)")

@@ -57,9 +57,10 @@ public class danceFloor : MonoBehaviour
             // The int overload excludes the maximum, so this gives 1 to 4 and needs Dance_1 to
             // Dance_4 in the scene.
             int rand = UnityEngine.Random.Range(1, 5);
-            Material[] mats = GameObject.Find("Dance_" + rand).GetComponent<MeshRenderer>().materials;
+            // The shared materials are swapped, so no new material copies are made.
+            Material[] mats = GameObject.Find("Dance_" + rand).GetComponent<MeshRenderer>().sharedMaterials;
 
-            r.materials = mats;
+            r.sharedMaterials = mats;
         }
     }
 

@@ -43,6 +43,13 @@ namespace UnityEngine
 			set { own = value.Select(m => new Material(m)).ToArray(); }
 		}
 
+		/// <summary>The materials themselves, shared with every renderer that uses them.</summary>
+		public Material[] sharedMaterials
+		{
+			get { return (Material[])own.Clone(); }
+			set { own = (Material[])value.Clone(); }
+		}
+
 		public Material material
 		{
 			get

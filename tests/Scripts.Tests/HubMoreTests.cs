@@ -172,12 +172,15 @@ public class HubMoreTests : SceneTest
 	public void KeyBindingTakesFourDifferentKeys()
 	{
 		GameObject scene = Scenes.KeyBinding();
+		Transform stage4 = scene.transform.Find("Stage4");
+		stage4.position = new Vector3(0, -1, 2);
 		Frame();
 		foreach (KeyCode key in new[] { KeyCode.Q, KeyCode.Q, KeyCode.E, KeyCode.E, KeyCode.Space })
 		{
 			Press(key);
 		}
 		Assert.True(GameObject.Find("Stage4").activeSelf);
+		Assert.Equal(stage4.position, scene.transform.Find("Button").position);
 		Assert.Equal("", Scene());
 		Press(KeyCode.D);
 
@@ -255,7 +258,8 @@ public class HubMoreTests : SceneTest
 	[Fact]
 	public void DanceFloorTileBobsAndChangesColour()
 	{
-		foreach (int i in Enumerable.Range(1, 4)) Scenes.Mesh("Dance_" + i, null, Scenes.Mat("Dance" + i, Color.white));
+		Material[] palette = Enumerable.Range(1, 4).Select(i => Scenes.Mat("Dance" + i, Color.white)).ToArray();
+		foreach (int i in Enumerable.Range(1, 4)) Scenes.Mesh("Dance_" + i).sharedMaterials = new[] { palette[i - 1] };
 		danceFloor tile = new GameObject("2").AddComponent<danceFloor>();
 		Scenes.Mesh("Light", tile.gameObject, Scenes.Mat("Off", Color.white));
 		tile.transform.localPosition = new Vector3(0, 83.2f, 0);
@@ -264,7 +268,7 @@ public class HubMoreTests : SceneTest
 		Assert.Equal(83.6f, tile.transform.localPosition.y, 3);
 		Assert.Equal("Off", tile.GetComponentInChildren<MeshRenderer>().materials[0].name);
 		Host.Run(0.4f, Step);
-		Assert.StartsWith("Dance", tile.GetComponentInChildren<MeshRenderer>().materials[0].name);
+		Assert.Contains(tile.GetComponentInChildren<MeshRenderer>().sharedMaterials[0], palette);
 		Host.Run(1, Step);
 		Assert.InRange(tile.transform.localPosition.y, 83.2f, 84.2f);
 	}

@@ -76,6 +76,17 @@ public class HubTests : SceneTest
 	}
 
 	[Fact]
+	public void AnUnlockIsNotBoughtTwice()
+	{
+		Hub();
+		PlayerPrefs.SetInt("Coins", 2100);
+		Point("ShotgunUnlock");
+		Press(KeyCode.Space);
+		Press(KeyCode.Space);
+		Assert.Equal(1100, PlayerPrefs.GetInt("Coins"));
+	}
+
+	[Fact]
 	public void ALockedClassCannotBeChosen()
 	{
 		NetworkedPlayer player = Hub();

@@ -42,6 +42,7 @@ public class TutorialTests : SceneTest
 	{
 		Tutorial tutorial = Tutorial();
 		Language_Selection label = Label("English (Look to Select)");
+		Label("Español (mirar para seleccionar)");
 		Frame();
 
 		Enter(label, Pointer());
@@ -88,12 +89,14 @@ public class TutorialTests : SceneTest
 		Assert.Equal("?", Text("Help"));
 
 		GlobalVariables.Language = "Spanish";
+		Mapper<ControllerMapTeleport>("TeleportMap");
 		Frame();
 
 		Assert.Equal("Desea utilizar un controlador?", Text("Help"));
 		Assert.Equal("Mire aquí para seleccionar el Botón de Disparo", Text("Shoot"));
 		Assert.Equal("Join Game\n(Disparar a unirse)", Text("Join"));
 		Assert.Equal("Saltar del borde\nPara ir al lobby.", Text("Edge"));
+		Assert.Equal("Selecciona un botón de Teleport(mira aquí)", Text("TeleportMapText"));
 	}
 
 	static T Mapper<T>(string name) where T : Component
