@@ -318,9 +318,8 @@ public class NPC : MonoBehaviour {
     private void hitDummy(int damage)
     {
         string health = healthbar.GetComponent<TextMesh>().text;
-        // Death needs more damage than characters left; a hit that leaves exactly zero empties the
-        // bar without killing.
-        if(health.Length - damage < 0)
+        // A hit that leaves zero characters or fewer kills.
+        if(health.Length - damage <= 0)
         {
             
             health = "";

@@ -117,13 +117,15 @@ public class Training_Dummy : MonoBehaviour {
 		// Health is this string's length, one point per bar. Each paintball removes 8.
 		healthbar.GetComponent<TextMesh> ().text = "||||||||||||||||||||||||||||||||";
 		avatar.GetComponent<BoxCollider> ().isTrigger = false;
+		// The head comes back and the death animation is left.
+		headMask.SetActive(true);
+		avatar.GetComponent<Animator>().Rebind();
 	}
 
 	private void hitDummy(int damage) {
 		string selfHealth = healthbar.GetComponent<TextMesh> ().text;
-		// Death needs damage greater than the bars left. With exactly 8 left, a hit empties the
-		// bar without killing, and the next hit kills.
-		if (selfHealth.Length - damage < 0) {
+		// A hit that takes the last bars kills, so 8 bars left and a hit of 8 is a death.
+		if (selfHealth.Length - damage <= 0) {
 			/** Player is dead. **/
 			selfHealth = "";
 			avatar.GetComponent<Animator>().Play("Dealth");

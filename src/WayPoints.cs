@@ -7,14 +7,16 @@ using UnityEngine;
 /// </summary>
 public class Waypoints : MonoBehaviour {
 
-	private string pathName;
+	// Set in the scene for a Waypoints the engine makes, or by the constructor below in code.
+	public string pathName;
 
 
 	List<string> PathList = new List<string> ();
-	/// <summary>
-	/// This constructor is the only place that sets pathName. Without it, pathName stays null and
-	/// no branch matches.
-	/// </summary>
+
+	public Waypoints()
+	{
+	}
+
 	public Waypoints(string pN)
 	{
 		pathName = pN;

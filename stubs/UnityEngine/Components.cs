@@ -97,6 +97,8 @@ namespace UnityEngine
 	{
 		public string state = "";
 		public void Play(string stateName) { state = stateName; }
+		/// <summary>Back to the default state.</summary>
+		public void Rebind() { state = ""; }
 	}
 
 	public class Rigidbody : Component

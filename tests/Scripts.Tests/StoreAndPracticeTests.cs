@@ -251,10 +251,6 @@ public class StoreAndPracticeTests : SceneTest
 		npc.healthbar.GetComponent<TextMesh>().text = new string('|', 10);
 		Hit(npc, Ball());
 		Assert.Equal("", npc.healthbar.GetComponent<TextMesh>().text);
-		Host.Run(4, Step);
-		Assert.NotNull(GameObject.Find("Opponent"));
-
-		Hit(npc, Ball());
 		Assert.Equal("Dealth", npc.avatar.GetComponent<Animator>().state);
 		Assert.True(npc.avatar.GetComponent<BoxCollider>().isTrigger);
 		Host.Run(3.4f, Step);
@@ -291,16 +287,26 @@ public class StoreAndPracticeTests : SceneTest
 
 		for (int i = 0; i < 4; i++) Hit(dummy, Ball());
 		Assert.Equal("", Text("DummyHealth"));
-		Hit(dummy, Ball());
 		Assert.Equal("Dealth", dummy.avatar.GetComponent<Animator>().state);
+		Assert.False(dummy.headMask.activeSelf);
 		Host.Run(3, Step);
 		Assert.Empty(Balls());
 
 		Host.Run(2.1f, Step);
 		Assert.Equal(32, Text("DummyHealth").Length);
 		Assert.False(dummy.avatar.GetComponent<BoxCollider>().isTrigger);
+		Assert.True(dummy.headMask.activeSelf);
+		Assert.NotEqual("Dealth", dummy.avatar.GetComponent<Animator>().state);
 		Assert.NotEqual(Vector3.zero, dummy.transform.position);
 		Assert.Single(Balls());
+	}
+
+	[Fact]
+	public void WaypointsMadeByTheEngineListTheirNeighbours()
+	{
+		Waypoints node = Obj("Path_18").AddComponent<Waypoints>();
+		node.pathName = "Path_18";
+		Assert.Equal(new[] { "Path_14", "Path_17", "Path_15", "Path_19", "Path_20" }, node.GetValidPaths());
 	}
 
 	[Fact]
