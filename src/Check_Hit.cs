@@ -23,7 +23,7 @@ public class Check_Hit : MonoBehaviour {
     void OnCollisionEnter (Collision other)
     {
         // check if you have been hit by paintball and if your in diff team
-        if (other.gameObject.tag == "Paintball_RED" && GlobalVariables.team_color == 1)
+        if (other.gameObject.tag == "Paintball_RED" && GlobalVariables.team_color == TeamColor.BLUE)
         {
             // Team 1 hit by red goes to the blue spawn, and team 2 hit by blue goes to the red
             // spawn. A hit from one's own colour is ignored.
@@ -32,7 +32,7 @@ public class Check_Hit : MonoBehaviour {
             Shot.SetActive(true);
         }
 
-        if (other.gameObject.tag == "Paintball_BLUE" && GlobalVariables.team_color == 2)
+        if (other.gameObject.tag == "Paintball_BLUE" && GlobalVariables.team_color == TeamColor.RED)
         {
             transform.position = redPosition;
 

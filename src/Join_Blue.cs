@@ -35,7 +35,7 @@ public class Join_Blue : MonoBehaviour {
         // Unlike Join_Red, this does not move the player; it only sets team 1 and join.
         if (other.gameObject.name == "Pointer")
         {
-            GlobalVariables.team_color = 1;  // set team color to "blue"
+            GlobalVariables.team_color = TeamColor.BLUE;  // set team color to "blue"
             GlobalVariables.join = true;     // game started!
         }
     }

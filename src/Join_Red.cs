@@ -30,7 +30,7 @@ public class Join_Red : MonoBehaviour {
         if (other.gameObject.name == "Pointer")
         {
             Player.transform.position = targetPosition; // set target position
-            GlobalVariables.team_color = 2; // set team color to "red"
+            GlobalVariables.team_color = TeamColor.RED; // set team color to "red"
             GlobalVariables.join = true;
         }
     }

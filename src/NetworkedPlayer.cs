@@ -1057,21 +1057,21 @@ public class NetworkedPlayer : Photon.MonoBehaviour
                 }
                 if (CanShoot == true && PlayerGlobalVariables.PlayerLock == false)
                 {
-                    int temp;
+                    int color;
 
                     if (GlobalVariables.team_color == TeamColor.RED)
                     {
-                        temp = 2;
+                        color = TeamColor.RED;
                     }
                     else if (GlobalVariables.team_color == TeamColor.BLUE)
                     {
-                        temp = 1;
+                        color = TeamColor.BLUE;
 
                     }
                     else
                     {
 
-                        temp = 0;
+                        color = 0;
                     }
 
 
@@ -1093,7 +1093,7 @@ public class NetworkedPlayer : Photon.MonoBehaviour
 
 
                         if (main_gun != Gun_Shotgun)
-                            Fire(bulletSpawn.transform.position, bulletSpawn.transform.rotation, temp, Get_Bullet_Speed());
+                            Fire(bulletSpawn.transform.position, bulletSpawn.transform.rotation, color, Get_Bullet_Speed());
                         else
                         {
                             Quaternion dir1 = new Quaternion(
@@ -1116,7 +1116,7 @@ public class NetworkedPlayer : Photon.MonoBehaviour
                               bulletSpawn.transform.rotation.w
                               );
 
-                            FireShotgun(bulletSpawn.transform.position, dir1, dir2, dir3, temp, Get_Bullet_Speed());
+                            FireShotgun(bulletSpawn.transform.position, dir1, dir2, dir3, color, Get_Bullet_Speed());
                         }
                     }
 
