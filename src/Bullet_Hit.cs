@@ -72,7 +72,7 @@ public class Bullet_Hit : MonoBehaviour {
             particleHit.Play();
 
             // gun damage
-            if ((other.collider).GetType().ToString() == "UnityEngine.SphereCollider" && PlayerGlobalVariables.playerMap == "battleRoyale")
+            if (other.collider.GetType().ToString() == "UnityEngine.SphereCollider" && PlayerGlobalVariables.playerMap == "battleRoyale")
             {
                 // Damage applies only on the battleRoyale map, and only for these exact collider
                 // types, matched by type name. A gun not listed here deals 0.
@@ -101,7 +101,7 @@ public class Bullet_Hit : MonoBehaviour {
                 p2.Damage_Player_Healthbar(nplayer, damage);
             }
             //headshot damage (mostly)
-            else if ((other.collider).GetType().ToString() == "UnityEngine.CapsuleCollider" && PlayerGlobalVariables.playerMap == "battleRoyale")
+            else if (other.collider.GetType().ToString() == "UnityEngine.CapsuleCollider" && PlayerGlobalVariables.playerMap == "battleRoyale")
             {
                 // Capsule hits deal half the sphere damage for every gun, e.g. sniper 10 against
                 // 20.

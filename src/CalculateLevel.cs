@@ -42,7 +42,7 @@ public class CalculateLevel : MonoBehaviour
     {
         Level.GetComponent<TextMesh>().text = "Level: " + PlayerGlobalVariables.level;
         Stats.GetComponent<TextMesh>().text = "Kills: " + PlayerGlobalVariables.kills +
-            "       Deaths: " + PlayerGlobalVariables.deaths + "       " +((float)PlayerGlobalVariables.kills/(float)PlayerGlobalVariables.deaths) + " K/D";
+            "       Deaths: " + PlayerGlobalVariables.deaths + "       " +((float)PlayerGlobalVariables.kills/PlayerGlobalVariables.deaths) + " K/D";
 
         string repeated = string.Empty;
 

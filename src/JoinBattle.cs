@@ -89,7 +89,7 @@ public class JoinBattle : MonoBehaviour {
             // is set to 0 and the player goes back to waiting.
             if (dropCounter > 15)
             {
-                ((Renderer)result.GetComponent<MeshRenderer>()).enabled = false;
+                result.GetComponent<MeshRenderer>().enabled = false;
                 dropCounter = 0;
                 ShowAllPlayers();
                 GlobalVariables.NetPlayer.Send_Healthbar_Updates(0);
@@ -101,9 +101,9 @@ public class JoinBattle : MonoBehaviour {
             }
             else
             {
-                if(!((Renderer)result.GetComponent<MeshRenderer>()).enabled)
+                if(!result.GetComponent<MeshRenderer>().enabled)
                 {
-                    ((Renderer)result.GetComponent<MeshRenderer>()).enabled = true;
+                    result.GetComponent<MeshRenderer>().enabled = true;
                 }
                 // For example, dropCounter 3.6 shows "11 seconds".
                 result.GetComponent<TextMesh>().text = System.Math.Round(15 - dropCounter, 0) + " seconds to drop before elimination!";
@@ -132,7 +132,7 @@ public class JoinBattle : MonoBehaviour {
                     // This resets the hide flag so the next drop hides players again.
                     hasHidden = false;
                     BattleRoyalVariables.playerState = "battleRoyale";
-                    ((Renderer)result.GetComponent<MeshRenderer>()).enabled = false;
+                    result.GetComponent<MeshRenderer>().enabled = false;
 
                 }
             }

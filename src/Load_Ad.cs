@@ -33,7 +33,7 @@ public class Load_Ad : MonoBehaviour {
         float percent = 1;
 
         // set percent
-        percent = (float)GlobalVariables.adProgress / (float)GlobalVariables.adTotal;
+        percent = (float)GlobalVariables.adProgress / GlobalVariables.adTotal;
 
         // load messages checkers
         if (percent > 0.2f)

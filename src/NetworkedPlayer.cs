@@ -14,7 +14,7 @@ public class NetworkedPlayer : Photon.MonoBehaviour
 
     public GameObject healthbar;
     private Color gunColor;
-    private UnityEngine.GameObject health;
+    private GameObject health;
     private GameObject headsetMask;
 
     private GameObject[] players;
@@ -973,7 +973,7 @@ public class NetworkedPlayer : Photon.MonoBehaviour
         }
         if (photonView.isMine)
         {
-            base.gameObject.SetActive(true);
+            gameObject.SetActive(true);
         }
 
             Debug.Log("hide");

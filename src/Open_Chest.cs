@@ -181,7 +181,7 @@ public class Open_Chest : MonoBehaviour {
         // scene.
         GameObject near_gun = GameObject.Find(body_part_type);
         Vector3 spawn_position = new Vector3(14.79423f, 2.25f, -1.066594f);
-        GameObject cloned = (GameObject)Instantiate(near_gun, spawn_position, near_gun.transform.rotation);
+        GameObject cloned = Instantiate(near_gun, spawn_position, near_gun.transform.rotation);
         
 
         MeshRenderer[] array_of_objects = cloned.GetComponentsInChildren<MeshRenderer>();

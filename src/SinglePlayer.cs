@@ -114,7 +114,7 @@ public class SinglePlayer : MonoBehaviour {
 
 				tempBullet = bullet_main;
 
-				GameObject bullet = (GameObject)Instantiate(tempBullet, pos, dir);
+				GameObject bullet = Instantiate(tempBullet, pos, dir);
 				bullet.GetComponent<Rigidbody>().velocity = bullet.transform.forward * speed;
 				
 				Destroy(bullet, 3.0f); 
@@ -124,7 +124,7 @@ public class SinglePlayer : MonoBehaviour {
 			tempBullet = bullet_main;
 			//modify for shotgun
 			for(int i = 0; i <= 2; i++){
-				GameObject bullet = (GameObject)Instantiate(tempBullet, pos, dir);
+				GameObject bullet = Instantiate(tempBullet, pos, dir);
 				// Each axis of forward is jittered by up to ±0.03 and not renormalised, so pellet
 				// direction and speed both vary slightly around speed.
 				Vector3 dirMod = new Vector3 (bullet.transform.forward.x + UnityEngine.Random.Range(-0.03f,0.03f), bullet.transform.forward.y + UnityEngine.Random.Range(-0.03f,0.03f), bullet.transform.forward.z + UnityEngine.Random.Range(-0.03f,0.03f));
