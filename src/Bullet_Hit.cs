@@ -60,9 +60,7 @@ public class Bullet_Hit : MonoBehaviour {
         if (other.gameObject.name == "Avatar") 
         {
             // The "Avatar" object's parent must carry the NetworkedPlayer that takes the damage.
-            GameObject r2 = other.gameObject.transform.parent.gameObject;
-
-            GameObject obj = r2;
+            GameObject obj = other.gameObject.transform.parent.gameObject;
 
             NetworkedPlayer p2 = obj.GetComponent<NetworkedPlayer>();
             NetworkedPlayer nplayer = NetPlayer.GetComponent<NetworkedPlayer>();

@@ -31,62 +31,37 @@ public class Client : MonoBehaviour {
     /// </summary>
     public void calculatePlayerPosition()
     {
-        bool positionChange = false;
         float size = 6f;
 
         // Both checks are inclusive, so being exactly 6 units away already triggers a step.
         if (transform.position.y >= BuildCenter.position.y + size)
         {
-            float j = (transform.position.y - BuildCenter.position.y) % 6;
-            int number = (int)j;
-
-            positionChange = true;
-            BuildColliders.position = new Vector3(BuildColliders.position.x, BuildColliders.position.y + 6f, BuildColliders.position.z);
+            BuildColliders.position = new Vector3(BuildColliders.position.x, BuildColliders.position.y + size, BuildColliders.position.z);
         }
 
         if (transform.position.y <= BuildCenter.position.y - size)
         {
-            float j = (playerPosition.y - transform.position.y) % 6;
-            int number = (int)j;
-
-            positionChange = true;
-            BuildColliders.position = new Vector3(BuildColliders.position.x, BuildColliders.position.y - 6f, BuildColliders.position.z);
+            BuildColliders.position = new Vector3(BuildColliders.position.x, BuildColliders.position.y - size, BuildColliders.position.z);
         }
 
         if (transform.position.x >= BuildCenter.position.x + size)
         {
-            float j = (transform.position.x - BuildCenter.position.x) % 6;
-            int number = (int)j;
-
-            positionChange = true;
-            BuildColliders.position = new Vector3(BuildColliders.position.x + 6f, BuildColliders.position.y, BuildColliders.position.z);
+            BuildColliders.position = new Vector3(BuildColliders.position.x + size, BuildColliders.position.y, BuildColliders.position.z);
         }
 
         if(transform.position.x <= BuildCenter.position.x - size)
         {
-            float j = (BuildCenter.position.x - transform.position.x) % 6;
-            int number = (int)j;
-
-            positionChange = true;
-            BuildColliders.position = new Vector3(BuildColliders.position.x - 6f, BuildColliders.position.y, BuildColliders.position.z);
+            BuildColliders.position = new Vector3(BuildColliders.position.x - size, BuildColliders.position.y, BuildColliders.position.z);
         }
 
         if(transform.position.z >= BuildCenter.position.z + size)
         {
-            float j = (transform.position.z - BuildCenter.position.z) % 6;
-            int number = (int)j;
-
-            positionChange = true;
-            BuildColliders.position = new Vector3(BuildColliders.position.x, BuildColliders.position.y, BuildColliders.position.z + 6f);
+            BuildColliders.position = new Vector3(BuildColliders.position.x, BuildColliders.position.y, BuildColliders.position.z + size);
         }
 
         if(transform.position.z <= BuildCenter.position.z - size)
         {
-            float j = (BuildCenter.position.z - transform.position.z) % 6;
-            int number = (int)j;
-
-            positionChange = true;
-            BuildColliders.position = new Vector3(BuildColliders.position.x, BuildColliders.position.y, BuildColliders.position.z - 6f);
+            BuildColliders.position = new Vector3(BuildColliders.position.x, BuildColliders.position.y, BuildColliders.position.z - size);
         }
 
     }
@@ -116,10 +91,7 @@ public class Client : MonoBehaviour {
     /// </summary>
     public NetworkedPlayer getNetPlayer()
     {
-        NetworkedPlayer nPlayer;
-        nPlayer = GetComponentInChildren<NetworkedPlayer>();
-
-        return nPlayer;
+        return GetComponentInChildren<NetworkedPlayer>();
     }
 
     // Use this for initialization

@@ -133,8 +133,6 @@ public class ControllerMapTeleport : MonoBehaviour {
     /// </summary>
     private void selectButton()
     {
-        bool flag = false;
-
         System.Array keyCodes = System.Enum.GetValues(typeof(KeyCode));
         foreach (KeyCode keycode in keyCodes)
         {
@@ -145,7 +143,6 @@ public class ControllerMapTeleport : MonoBehaviour {
                 GlobalVariables.teleportType = "keycode";
                 GlobalVariables.teleportCode = keycode;
                 select_text.GetComponent<TextMesh>().text = System.Enum.GetName(typeof(KeyCode), keycode);
-                flag = true;
                 KeyStage++;
                 keyStageBool = false;
                 return;

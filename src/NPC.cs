@@ -19,7 +19,6 @@ public class NPC : MonoBehaviour {
 
     public GameObject bullet_main;
     public Transform bulletSpawn;
-    private GameObject tempBullet;
 
     private float count;
 
@@ -350,8 +349,7 @@ public class NPC : MonoBehaviour {
         {
             if(main_gun != Gun_Shotgun)
             {
-                tempBullet = bullet_main;
-                GameObject bullet = Instantiate(tempBullet, pos, dir);
+                GameObject bullet = Instantiate(bullet_main, pos, dir);
                 // Adds up to ±miss to each axis of the direction. With speed 35 and miss 0.04,
                 // each velocity component shifts by up to 1.4.
                 Vector3 force = new Vector3(bullet.transform.forward.x + Random.Range(-miss, miss),
@@ -362,11 +360,10 @@ public class NPC : MonoBehaviour {
 
             }else
             {
-                tempBullet = bullet_main;
                 // Three pellets (i = 0, 1, 2) with a fixed 0.04 spread, ignoring miss.
                 for(int i = 0; i <= 2; i++)
                 {
-                    GameObject bullet = Instantiate(tempBullet, pos, dir);
+                    GameObject bullet = Instantiate(bullet_main, pos, dir);
                     Vector3 force = new Vector3(bullet.transform.forward.x + Random.Range(-0.04f, 0.04f),
                                       bullet.transform.forward.y + Random.Range(-0.04f, 0.04f),
                                       bullet.transform.forward.z + Random.Range(-0.04f, 0.04f));

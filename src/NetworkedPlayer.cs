@@ -42,7 +42,6 @@ public class NetworkedPlayer : Photon.MonoBehaviour
 
     #region Gun Fields
     private GameObject main_gun;
-    private GameObject tempBullet;
     public GameObject Gun_Pistol;
     public GameObject Gun_SMG;
     public GameObject Gun_Sniper;
@@ -202,11 +201,7 @@ public class NetworkedPlayer : Photon.MonoBehaviour
 
     public string GetPlayerNameText()
     {
-        string net_name = string.Empty;
-        net_name = PlayerName.GetComponent<TextMesh>().text;
-
-
-        return net_name;
+        return PlayerName.GetComponent<TextMesh>().text;
     }
 
     public void Play_Hit()
@@ -313,8 +308,7 @@ public class NetworkedPlayer : Photon.MonoBehaviour
     {
         if (photonView.isMine)
         {
-            int temp = PlayerGlobalVariables.exp;
-            PlayerGlobalVariables.exp = temp + e;
+            PlayerGlobalVariables.exp = PlayerGlobalVariables.exp + e;
         }
 
     }
@@ -846,7 +840,6 @@ public class NetworkedPlayer : Photon.MonoBehaviour
         {
         
             m = GameObject.Find(col + "_Gun");
-            Material[] wall_m = m.GetComponent<MeshRenderer>().materials;
             PlayerGlobalVariables.BuildColor = m.GetComponent<MeshRenderer>().materials[1];
         }
     }
@@ -858,7 +851,6 @@ public class NetworkedPlayer : Photon.MonoBehaviour
         GameObject body_mask = null;
         GameObject gun_mask = null;
         GameObject Paintball_Mask = null;
-        GameObject wall_colour_mask = null;
 
         if (gun != string.Empty)
         {
@@ -1131,10 +1123,9 @@ public class NetworkedPlayer : Photon.MonoBehaviour
     [PunRPC]
     private void FireShotgun(Vector3 pos, Quaternion dir1, Quaternion dir2, Quaternion dir3, int color, int speed)
     {
-        tempBullet = bullet_main;
-        GameObject go1 = Instantiate(tempBullet, pos, dir1);
-        GameObject go2 = Instantiate(tempBullet, pos, dir2);
-        GameObject go3 = Instantiate(tempBullet, pos, dir3);
+        GameObject go1 = Instantiate(bullet_main, pos, dir1);
+        GameObject go2 = Instantiate(bullet_main, pos, dir2);
+        GameObject go3 = Instantiate(bullet_main, pos, dir3);
            
 
         go1.name = "ShotgunPaintBall";
@@ -1159,8 +1150,7 @@ public class NetworkedPlayer : Photon.MonoBehaviour
     [PunRPC]
     private void Fire(Vector3 pos, Quaternion dir, int color, int speed)
     {
-        tempBullet = bullet_main;
-        GameObject go = Instantiate(tempBullet, pos, dir);
+        GameObject go = Instantiate(bullet_main, pos, dir);
 
         if (speed == 135)
         {
@@ -1239,9 +1229,7 @@ public class NetworkedPlayer : Photon.MonoBehaviour
             transform.SetParent(playerLocal);
             transform.rotation = playerLocal.rotation;
 
-            Vector3 pos = new Vector3(0, 0, 0);
-
-            transform.localPosition = pos;
+            transform.localPosition = new Vector3(0, 0, 0);
             Head.SetActive(false);
             SetLook(string.Empty, string.Empty, "Grey", string.Empty);
 
@@ -1296,8 +1284,7 @@ public class NetworkedPlayer : Photon.MonoBehaviour
 		{
 			//We own this player: send the others our data
 
-			Vector3 pos =  new Vector3(playerGlobal.position.x, playerGlobal.position.y, playerGlobal.position.z);
-			stream.SendNext(pos);
+			stream.SendNext(playerGlobal.position);
 			stream.SendNext(playerGlobal.rotation);
 
 			stream.SendNext(playerLocal.localPosition);

@@ -27,7 +27,6 @@ public class SinglePlayer : MonoBehaviour {
 	public GameObject bullet_main;
 	public GameObject bullet_splat;
 	public Transform bulletSpawn;
-	private GameObject tempBullet;
 	//other scene stuff
 	public GameObject health;
 	public GameObject dummy;
@@ -104,7 +103,7 @@ public class SinglePlayer : MonoBehaviour {
 		else if(num == 8){
 			pos = spot8;
 		}
-		GameObject dum = Instantiate (dummy,pos, dummy.transform.rotation);
+		Instantiate (dummy,pos, dummy.transform.rotation);
 	}
 	/// <summary>
 	/// Bullets are copies of bullet_main and are destroyed after 3 seconds.
@@ -112,19 +111,16 @@ public class SinglePlayer : MonoBehaviour {
 	void Fire(Vector3 pos, Quaternion dir,int color, int speed){
 		if(main_gun != shotgun_gun){
 
-				tempBullet = bullet_main;
-
-				GameObject bullet = Instantiate(tempBullet, pos, dir);
+				GameObject bullet = Instantiate(bullet_main, pos, dir);
 				bullet.GetComponent<Rigidbody>().velocity = bullet.transform.forward * speed;
 				
 				Destroy(bullet, 3.0f); 
 		}
 		else{
 			// The shotgun fires three pellets (i = 0, 1, 2) from the same spawn point.
-			tempBullet = bullet_main;
 			//modify for shotgun
 			for(int i = 0; i <= 2; i++){
-				GameObject bullet = Instantiate(tempBullet, pos, dir);
+				GameObject bullet = Instantiate(bullet_main, pos, dir);
 				// Each axis of forward is jittered by up to ±0.03 and not renormalised, so pellet
 				// direction and speed both vary slightly around speed.
 				Vector3 dirMod = new Vector3 (bullet.transform.forward.x + UnityEngine.Random.Range(-0.03f,0.03f), bullet.transform.forward.y + UnityEngine.Random.Range(-0.03f,0.03f), bullet.transform.forward.z + UnityEngine.Random.Range(-0.03f,0.03f));
@@ -174,14 +170,12 @@ public class SinglePlayer : MonoBehaviour {
 	/// including miss.
 	/// </summary>
 	public void Switch_Guns(string name){
-		int gun = 0;
 		if (name == "Pistol") {
 			smg_gun.SetActive(false);
 			sniper_gun.SetActive(false);
 			pistol_gun.SetActive(true);
 			shotgun_gun.SetActive(false);
 			main_gun = pistol_gun;
-			gun = 1;
 			miss = 0.1f;
 		}
 		if (name == "SMG") {
@@ -190,7 +184,6 @@ public class SinglePlayer : MonoBehaviour {
 			pistol_gun.SetActive(false);
 			shotgun_gun.SetActive(false);
 			main_gun = smg_gun;
-			gun = 2;
 			miss = 0.2f;
 		}
 		if (name == "Sniper") {
@@ -199,7 +192,6 @@ public class SinglePlayer : MonoBehaviour {
 			pistol_gun.SetActive(false);
 			shotgun_gun.SetActive(false);
 			main_gun = sniper_gun;
-			gun = 3;
 			miss = 0.05f;
 		}
 		if (name == "Shotgun") {
@@ -208,7 +200,6 @@ public class SinglePlayer : MonoBehaviour {
 			pistol_gun.SetActive(false);
 			shotgun_gun.SetActive(true);
 			main_gun = shotgun_gun;
-			gun = 4;
 			miss = 0.4f;
 		}
 	}
@@ -221,8 +212,6 @@ public class SinglePlayer : MonoBehaviour {
 		GameObject gunLook = null;
 		GameObject bulletLook = null;
 		GameObject splatLook = null;
-		GameObject bulletTemp = null;
-		GameObject splatTemp = null;
 		if (gun != 0) {
 			if (gun == 1) {
 				gunLook = GameObject.Find ("Grey_Gun");	

@@ -11,7 +11,6 @@ public class Training_Dummy : MonoBehaviour {
 	public GameObject Target;
 	public GameObject bullet_main;
 	public Transform bulletSpawn;
-	private GameObject tempBullet;
 	private float count = 0f;
 	public AudioSource Hit;
 	public int currentPath;
@@ -61,8 +60,7 @@ public class Training_Dummy : MonoBehaviour {
 		 * and turns towards it.
 		 * */
 		waypoint.RemoveAll ();
-		List<string> tmp = new List<string> ();
-		tmp = waypoint.GetValidPaths ();
+		List<string> tmp = waypoint.GetValidPaths ();
 
 		int ofvalidpaths = tmp.Count;
 		int ramdompath_path = UnityEngine.Random.Range (0, ofvalidpaths);
@@ -140,8 +138,7 @@ public class Training_Dummy : MonoBehaviour {
 	}
 
 	void Fire(Vector3 pos, Quaternion dir, int speed) {
-		tempBullet = bullet_main;
-		GameObject bullet = UnityEngine.Object.Instantiate (tempBullet, pos, dir);
+		GameObject bullet = Instantiate (bullet_main, pos, dir);
 		bullet.GetComponent<Rigidbody> ().velocity = bullet.transform.forward * speed;
 		// Each bullet is removed after 3 seconds whether or not it hit.
 		Destroy (bullet, 3.0f);

@@ -130,8 +130,7 @@ public class UserTeleport : MonoBehaviour
 										teleportIndicator.SetActive (true);
 								}
 
-								Vector3 temppos = new Vector3 (aimTemp.x, aimTemp.y + 0.15f, aimTemp.z);
-								teleportIndicator.transform.position = temppos;
+								teleportIndicator.transform.position = new Vector3 (aimTemp.x, aimTemp.y + 0.15f, aimTemp.z);
 
 								// Dash is refused while the dash collider reports a trigger or the
 								// cooldown is running.

@@ -40,8 +40,7 @@ namespace Vertebrae.Internal
         }
         public bool ResolveMediaFile()
         {
-            var hasFile = SelectMediaFile();
-            return hasFile;
+            return SelectMediaFile();
         }
         private bool SelectMediaFile()
         {
