@@ -5,20 +5,20 @@ using UnityEngine;
 /// "JoinQueue" trigger.
 /// </summary>
 public class BattleRoyalTrigger : MonoBehaviour {
-    private bool temp;
+    private bool insideJoinQueue;
     // Use this for initialization
     void Start () {
-        temp = false;
+        insideJoinQueue = false;
 	}
 	
 	// Update is called once per frame
 	void Update () {
-        // temp is set only by the trigger and is cleared after one join, so staying in the zone
-        // joins once.
-        if (temp && Input.GetKeyDown(PlayerGlobalVariables.shootCode))
+        // insideJoinQueue is set only by the trigger and is cleared after one join, so staying in
+        // the zone joins once.
+        if (insideJoinQueue && Input.GetKeyDown(PlayerGlobalVariables.shootCode))
         {
             JoinQueue();
-            temp = false;
+            insideJoinQueue = false;
         }
     }
 
@@ -43,7 +43,7 @@ public class BattleRoyalTrigger : MonoBehaviour {
     {
         if (other.gameObject.name == "JoinQueue" && !BattleRoyalVariables.inQueue)
         {
-            temp = true;
+            insideJoinQueue = true;
         }
     }
 
@@ -51,7 +51,7 @@ public class BattleRoyalTrigger : MonoBehaviour {
     {
         if (other.gameObject.name == "JoinQueue" && !BattleRoyalVariables.inQueue)
         {
-            temp = false;
+            insideJoinQueue = false;
         }
     }
 }

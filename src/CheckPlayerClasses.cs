@@ -16,16 +16,16 @@ public class CheckPlayerClasses : MonoBehaviour {
             GameObject.Find("RedShotgunBack").GetComponent<MeshRenderer>().enabled = false;
             GameObject.Find("GreenShotgunBack").GetComponent<MeshRenderer>().enabled = true;
 
-            GameObject temp = GameObject.Find("ChooseShotgun");
+            GameObject choose = GameObject.Find("ChooseShotgun");
 
-            temp.GetComponent<MeshRenderer>().enabled = true;
-            temp.GetComponent<BoxCollider>().enabled = true;
+            choose.GetComponent<MeshRenderer>().enabled = true;
+            choose.GetComponent<BoxCollider>().enabled = true;
 
-            GameObject temp2 = GameObject.Find("ShotgunLock");
-            temp2.SetActive(false);
+            GameObject gunLock = GameObject.Find("ShotgunLock");
+            gunLock.SetActive(false);
 
-            GameObject temp3 = GameObject.Find("ShotgunUnlock");
-            temp3.SetActive(false);
+            GameObject unlock = GameObject.Find("ShotgunUnlock");
+            unlock.SetActive(false);
         }
 
         if (PlayerPrefs.GetInt("Sniper") == 1)
@@ -33,15 +33,15 @@ public class CheckPlayerClasses : MonoBehaviour {
             GameObject.Find("RedSniperBack").GetComponent<MeshRenderer>().enabled = false;
             GameObject.Find("GreenSniperBack").GetComponent<MeshRenderer>().enabled = true;
 
-            GameObject temp = GameObject.Find("ChooseSniper");
-            temp.GetComponent<MeshRenderer>().enabled = true;
-            temp.GetComponent<BoxCollider>().enabled = true;
+            GameObject choose = GameObject.Find("ChooseSniper");
+            choose.GetComponent<MeshRenderer>().enabled = true;
+            choose.GetComponent<BoxCollider>().enabled = true;
 
-            GameObject temp2 = GameObject.Find("SniperLock");
-            temp2.SetActive(false);
+            GameObject gunLock = GameObject.Find("SniperLock");
+            gunLock.SetActive(false);
 
-            GameObject temp3 = GameObject.Find("SniperUnlock");
-            temp3.SetActive(false);
+            GameObject unlock = GameObject.Find("SniperUnlock");
+            unlock.SetActive(false);
         }
 
         if (PlayerPrefs.GetInt("Assault") == 1)
@@ -49,15 +49,15 @@ public class CheckPlayerClasses : MonoBehaviour {
             GameObject.Find("RedAssaultBack").GetComponent<MeshRenderer>().enabled = false;
             GameObject.Find("GreenAssaultBack").GetComponent<MeshRenderer>().enabled = true;
 
-            GameObject temp = GameObject.Find("ChooseAssault");
-            temp.GetComponent<MeshRenderer>().enabled = true;
-            temp.GetComponent<BoxCollider>().enabled = true;
+            GameObject choose = GameObject.Find("ChooseAssault");
+            choose.GetComponent<MeshRenderer>().enabled = true;
+            choose.GetComponent<BoxCollider>().enabled = true;
 
-            GameObject temp2 = GameObject.Find("AssaultLock");
-            temp2.SetActive(false);
+            GameObject gunLock = GameObject.Find("AssaultLock");
+            gunLock.SetActive(false);
 
-            GameObject temp3 = GameObject.Find("AssaultUnlock");
-            temp3.SetActive(false);
+            GameObject unlock = GameObject.Find("AssaultUnlock");
+            unlock.SetActive(false);
         }
     }
 	

@@ -13,7 +13,7 @@ public class Class : MonoBehaviour {
 	private NetworkedPlayer netplayer;
 	private Color original;
 	private bool oneTime;
-	private GameObject temp;
+	private GameObject selected;
 	void Start()
 	{
         // A "Returning" value of 1 means this scene was reached after leaving VR. VR is restored
@@ -27,11 +27,11 @@ public class Class : MonoBehaviour {
 	}
 	// Update is called once per frame
 	void Update () {
-		// oneTime is true only while the pointer is inside a Clickable trigger, so temp has been
-		// set whenever things() runs.
+		// oneTime is true only while the pointer is inside a Clickable trigger, so selected has
+		// been set whenever useSelected() runs.
 		if (Input.GetKeyDown(PlayerGlobalVariables.shootCode) && oneTime == true)
 		{
-			things ();
+			useSelected();
 		}
 	}
 
@@ -73,16 +73,16 @@ public class Class : MonoBehaviour {
 	/// Acts on the captured object's name. The gun-choice checks form one chain and the unlock
 	/// checks form another, so a name triggers at most one of each.
 	/// </summary>
-	private void things()
+	private void useSelected()
 	{
-		if (temp.gameObject.name == "PurchaseCoinsText")
+		if (selected.name == "PurchaseCoinsText")
 		{
 			// The Photon connection is dropped before the scene change.
 			PhotonNetwork.Disconnect();
 			StartCoroutine(SwitchTo2D());
 			SceneManager.LoadScene ("IAP Demo");
 		}
-		if (temp.gameObject.name == "OpenLootCrate")
+		if (selected.name == "OpenLootCrate")
 		{
 			// A crate costs 100 coins and is charged only when the balance covers it; for example,
 			// 250 coins leaves 150.
@@ -93,27 +93,27 @@ public class Class : MonoBehaviour {
 				SceneManager.LoadScene ("open_crate");
 			}
 		}
-		if (temp.gameObject.name == "ChoosePistol")
+		if (selected.name == "ChoosePistol")
 		{
 			netplayer = GlobalVariables.NetPlayer;
 			netplayer.Switch_Guns ("Pistol");
 		}
-		else if (temp.gameObject.name == "ChooseAssault")
+		else if (selected.name == "ChooseAssault")
 		{
 			netplayer = GlobalVariables.NetPlayer;
 			netplayer.Switch_Guns ("SMG");
 		}
-		else if (temp.gameObject.name == "ChooseSniper")
+		else if (selected.name == "ChooseSniper")
 		{
 			netplayer = GlobalVariables.NetPlayer;
 			netplayer.Switch_Guns ("Sniper");
 		}
-		else if (temp.gameObject.name == "ChooseShotgun")
+		else if (selected.name == "ChooseShotgun")
 		{
 			netplayer = GlobalVariables.NetPlayer;
 			netplayer.Switch_Guns ("Shotgun");
 		}
-		if (temp.gameObject.name == "AssaultUnlock")
+		if (selected.name == "AssaultUnlock")
 		{
 			// An unlock costs 1000 coins and stores a persistent flag for that gun.
 			if (PlayerPrefs.GetInt ("Coins") >= 1000)
@@ -124,10 +124,9 @@ public class Class : MonoBehaviour {
 				// and the unlock button are deactivated so the unlock cannot be bought twice.
 				GameObject.Find ("RedAssaultBack").GetComponent<MeshRenderer> ().enabled = false;
 				GameObject.Find ("GreenAssaultBack").GetComponent<MeshRenderer> ().enabled = true;
-				// This local hides the field temp, which still holds the pressed button.
-				GameObject temp = GameObject.Find ("ChooseAssault");
-				temp.GetComponent<MeshRenderer>().enabled = true;
-				temp.GetComponent<BoxCollider>().enabled = true;
+				GameObject choose = GameObject.Find ("ChooseAssault");
+				choose.GetComponent<MeshRenderer>().enabled = true;
+				choose.GetComponent<BoxCollider>().enabled = true;
 				GameObject lock_Assault = GameObject.Find ("AssaultLock");
 				lock_Assault.SetActive (false);
 				GameObject unlock_Assault = GameObject.Find ("AssaultUnlock");
@@ -136,7 +135,7 @@ public class Class : MonoBehaviour {
 				oneTime = false;
 			}
 		}
-		else if (temp.gameObject.name == "SniperUnlock")
+		else if (selected.name == "SniperUnlock")
 		{
 			if (PlayerPrefs.GetInt ("Coins") >= 1000)
 			{
@@ -144,9 +143,9 @@ public class Class : MonoBehaviour {
 				PlayerPrefs.SetInt ("Sniper", 1);
 				GameObject.Find ("RedSniperBack").GetComponent<MeshRenderer> ().enabled = false;
 				GameObject.Find ("GreenSniperBack").GetComponent<MeshRenderer> ().enabled = true;
-				GameObject temp = GameObject.Find ("ChooseSniper");
-				temp.GetComponent<MeshRenderer> ().enabled = true;
-				temp.GetComponent<BoxCollider> ().enabled = true;
+				GameObject choose = GameObject.Find ("ChooseSniper");
+				choose.GetComponent<MeshRenderer> ().enabled = true;
+				choose.GetComponent<BoxCollider> ().enabled = true;
 				GameObject lock_Sniper = GameObject.Find ("SniperLock");
 				lock_Sniper.SetActive (false);
 				GameObject unlock_Sniper = GameObject.Find ("SniperUnlock");
@@ -154,7 +153,7 @@ public class Class : MonoBehaviour {
 				oneTime = false;
 			}
 		}
-		else if (temp.gameObject.name == "ShotgunUnlock")
+		else if (selected.name == "ShotgunUnlock")
 		{
 			if (PlayerPrefs.GetInt ("Coins") >= 1000)
 			{
@@ -162,9 +161,9 @@ public class Class : MonoBehaviour {
 				PlayerPrefs.SetInt ("Shotgun", 1);
 				GameObject.Find ("RedShotgunBack").GetComponent<MeshRenderer> ().enabled = false;
 				GameObject.Find ("GreenShotgunBack").GetComponent<MeshRenderer> ().enabled = true;
-				GameObject temp = GameObject.Find ("ChooseShotgun");
-				temp.GetComponent<MeshRenderer> ().enabled = true;
-				temp.GetComponent<BoxCollider> ().enabled = true;
+				GameObject choose = GameObject.Find ("ChooseShotgun");
+				choose.GetComponent<MeshRenderer> ().enabled = true;
+				choose.GetComponent<BoxCollider> ().enabled = true;
 				GameObject lock_Shotgun = GameObject.Find ("ShotgunLock");
 				lock_Shotgun.SetActive (false);
 				GameObject unlock_Shotgun = GameObject.Find ("ShotgunUnlock");
@@ -175,34 +174,34 @@ public class Class : MonoBehaviour {
 		// A Lock_ entry acts only while its mesh is hidden, which ColorPallete does for owned
 		// colours. The colour is the name without "Lock_", so "Lock_Red" gives "Red". The parent
 		// name picks the slot, and a gun colour is also stored in gunColor.
-		if (temp.gameObject.name.Contains("Lock_") && temp.gameObject.transform.parent.name.Contains("Gun_")
-			&& !temp.gameObject.GetComponent<MeshRenderer> ().enabled)
+		if (selected.name.Contains("Lock_") && selected.transform.parent.name.Contains("Gun_")
+			&& !selected.GetComponent<MeshRenderer> ().enabled)
 		{
 			netplayer = GlobalVariables.NetPlayer;
-            string temp_string = temp.gameObject.name.Replace("Lock_", "");
-            PlayerGlobalVariables.gunColor = temp_string;
-            netplayer.SetLook ("", "", temp_string, temp_string);
+            string colorName = selected.name.Replace("Lock_", "");
+            PlayerGlobalVariables.gunColor = colorName;
+            netplayer.SetLook ("", "", colorName, colorName);
 		}
-        if (temp.gameObject.name.Contains("Lock_") && temp.gameObject.transform.parent.name.Contains("Head_")
-            && !temp.gameObject.GetComponent<MeshRenderer>().enabled)
+        if (selected.name.Contains("Lock_") && selected.transform.parent.name.Contains("Head_")
+            && !selected.GetComponent<MeshRenderer>().enabled)
         {
             netplayer = GlobalVariables.NetPlayer;
-            string temp_string = temp.gameObject.name.Replace("Lock_", "");
-            netplayer.SetLook(temp_string, "", "", "");
+            string colorName = selected.name.Replace("Lock_", "");
+            netplayer.SetLook(colorName, "", "", "");
         }
-        if (temp.gameObject.name.Contains("Lock_") && temp.gameObject.transform.parent.name.Contains("Body_")
-            && !temp.gameObject.GetComponent<MeshRenderer>().enabled)
+        if (selected.name.Contains("Lock_") && selected.transform.parent.name.Contains("Body_")
+            && !selected.GetComponent<MeshRenderer>().enabled)
         {
             netplayer = GlobalVariables.NetPlayer;
-            string temp_string = temp.gameObject.name.Replace("Lock_", "");
-            netplayer.SetLook("", temp_string, "", "");
+            string colorName = selected.name.Replace("Lock_", "");
+            netplayer.SetLook("", colorName, "", "");
         }
-        if (temp.gameObject.name.Contains("Lock_") && temp.gameObject.transform.parent.name.Contains("Build_")
-            && !temp.gameObject.GetComponent<MeshRenderer>().enabled)
+        if (selected.name.Contains("Lock_") && selected.transform.parent.name.Contains("Build_")
+            && !selected.GetComponent<MeshRenderer>().enabled)
         {
             netplayer = GlobalVariables.NetPlayer;
-            string temp_string = temp.gameObject.name.Replace("Lock_", "");
-            netplayer.SetWall(temp_string);
+            string colorName = selected.name.Replace("Lock_", "");
+            netplayer.SetWall(colorName);
         }
     }
 
@@ -220,7 +219,7 @@ public class Class : MonoBehaviour {
 				{
 					original = other.gameObject.GetComponent<TextMesh> ().color;
 				}
-				temp = other.gameObject;
+				selected = other.gameObject;
 				oneTime = true;
 			}
 			if (!other.gameObject.name.Contains("Lock_"))
@@ -241,7 +240,7 @@ public class Class : MonoBehaviour {
 			{
 				other.gameObject.GetComponent<TextMesh> ().color = original;
 			}
-			temp = null;
+			selected = null;
 		}
 	}
 }

@@ -5,13 +5,13 @@ using UnityEngine;
 /// category. For example, "Lock_Red" is hidden when that string contains "Red".
 /// </summary>
 public class ColorPallete : MonoBehaviour {
-    private void testMethod(string name)
+    private void hideOwnedLocks(string key)
     {
-        string checkingString = PlayerPrefs.GetString(name);
+        string checkingString = PlayerPrefs.GetString(key);
 
-        MeshRenderer[] temp3 = gameObject.GetComponentsInChildren<MeshRenderer>();
+        MeshRenderer[] meshes = gameObject.GetComponentsInChildren<MeshRenderer>();
 
-        foreach (MeshRenderer mesh in temp3)
+        foreach (MeshRenderer mesh in meshes)
         {
             string objectName = mesh.gameObject.name;
             string shortObjectName = objectName.Replace("Lock_", "");
@@ -29,19 +29,19 @@ public class ColorPallete : MonoBehaviour {
     {
         if (gameObject.name.Contains("Gun"))
         {
-            testMethod("gun");
+            hideOwnedLocks("gun");
         }
         if (gameObject.name.Contains("Head"))
         {
-            testMethod("head");
+            hideOwnedLocks("head");
         }
         if (gameObject.name.Contains("Build"))
         {
-            testMethod("build");
+            hideOwnedLocks("build");
         }
         if (gameObject.name.Contains("Body"))
         {
-            testMethod("body");
+            hideOwnedLocks("body");
         }
     }
 

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class Color_Selection : MonoBehaviour {
 	private bool Selected;
-	private Color temp;
+	private Color savedEmission;
 	private float timer;
 
 	public GameObject headMask;
@@ -156,7 +156,7 @@ public class Color_Selection : MonoBehaviour {
 		{
 			Renderer rend = GetComponent<Renderer> ();
 			// The current emission is kept so it can be restored when the pointer leaves.
-			temp = rend.material.GetColor ("_EmissionColor");
+			savedEmission = rend.material.GetColor ("_EmissionColor");
 			rend.material.SetColor ("_EmissionColor", Color.green);
 			Selected = true;
 		}
@@ -167,7 +167,7 @@ public class Color_Selection : MonoBehaviour {
 		if (other.gameObject.name == "Pointer")
 		{
 			Renderer rend = GetComponent<Renderer> ();
-			rend.material.SetColor ("_EmissionColor", temp);
+			rend.material.SetColor ("_EmissionColor", savedEmission);
 			Selected = false;
 		}
 	}

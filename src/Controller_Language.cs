@@ -8,23 +8,23 @@ using UnityEngine;
 public class Controller_Language : MonoBehaviour {
 
     public TextMesh dontHave, magnet, shoot, teleport;  // templates set
-    bool other_bool;
+    bool languageSet;
     // Use this for initialization
     void Start () {
-	other_bool = false;
+	languageSet = false;
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		if (!other_bool)
+		if (!languageSet)
         {
-            other();
+            setLanguageText();
         }
 	}
 
-    void other()
+    void setLanguageText()
     {
-        // Every branch must set all five texts and other_bool. A new language needs a branch whose
+        // Every branch must set all five texts and languageSet. A new language needs a branch whose
         // name matches exactly what Language_Selection stores.
         if (GlobalVariables.Language == "English")
         {
@@ -36,7 +36,7 @@ public class Controller_Language : MonoBehaviour {
             dontHave.text = "Don't have a controller?";
             magnet.text = "Try pressing the button / magnet V2 trigger on your \n headset!";
 
-            other_bool = true;
+            languageSet = true;
         }
 
         if (GlobalVariables.Language == "Spanish")
@@ -49,7 +49,7 @@ public class Controller_Language : MonoBehaviour {
             dontHave.text = "No tienes un controlador?";
             magnet.text = "¡Intenta presionar el botón / disparador \n de imán en tu auricular!";
 
-            other_bool = true;
+            languageSet = true;
         }
 
         if (GlobalVariables.Language == "Chinese")
@@ -62,7 +62,7 @@ public class Controller_Language : MonoBehaviour {
             dontHave.text = "没有控制器？";
             magnet.text = "尝试按下耳机上的按钮/\n磁铁触发器！";
 
-            other_bool = true;
+            languageSet = true;
         }
 
         if (GlobalVariables.Language == "Japanese")
@@ -75,7 +75,7 @@ public class Controller_Language : MonoBehaviour {
             dontHave.text = "コントローラーを持っていない？";
             magnet.text = "ヘッドセットのボタン/マグネッ\nトトリガーを押してみてください！";
 
-            other_bool = true;
+            languageSet = true;
         }
 
         if (GlobalVariables.Language == "Portuguese")
@@ -88,7 +88,7 @@ public class Controller_Language : MonoBehaviour {
             dontHave.text = "Não tem um controlador?";
             magnet.text = "Tente pressionar o botão / gatilho magnético \n no fone de ouvido!";
 
-            other_bool = true;
+            languageSet = true;
         }
     }
 }

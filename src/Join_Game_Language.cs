@@ -5,51 +5,51 @@ using UnityEngine;
 /// matches. Any other value leaves the label unchanged.
 /// </summary>
 public class Join_Game_Language : MonoBehaviour {
-    bool other_bool;
+    bool languageSet;
     // Use this for initialization
     void Start () {
-        other_bool = false;
+        languageSet = false;
 	}
 
     // Update is called once per frame
     void Update() {
-        if (!other_bool)
+        if (!languageSet)
         {
-            other();
+            setLanguageText();
         }
     }
 
-    void other ()
+    void setLanguageText()
     {
         // Names must match those stored by Language_Selection.
         if (GlobalVariables.Language == "English")
         {
             GetComponent<TextMesh>().text = "Join Game\n(Shoot to Join)";
-            other_bool = true;
+            languageSet = true;
         }
 
         if (GlobalVariables.Language == "Spanish")
         {
             GetComponent<TextMesh>().text = "Join Game\n(Disparar a unirse)";
-            other_bool = true;
+            languageSet = true;
         }
 
         if (GlobalVariables.Language == "Chinese")
         {
             GetComponent<TextMesh>().text = "加入游戏\n(拍摄加入)";
-            other_bool = true;
+            languageSet = true;
         }
 
         if (GlobalVariables.Language == "Japanese")
         {
             GetComponent<TextMesh>().text = "ゲームに参加\n （ 参加撮影 )";
-            other_bool = true;
+            languageSet = true;
         }
 
         if (GlobalVariables.Language == "Portuguese")
         {
             GetComponent<TextMesh>().text = "Entrar no jogo\n(Disparar para se juntar)";
-            other_bool = true;
+            languageSet = true;
         }
     }
 }

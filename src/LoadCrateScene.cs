@@ -11,14 +11,14 @@ public class LoadCrateScene : MonoBehaviour {
 
     private float timer;
 
-    private bool tempBool;
+    private bool storeRequested;
 
     private int count;
 
     // Use this for initialization
     void Start () {
         Selected = false;
-        tempBool = false;
+        storeRequested = false;
         timer = 0f;
         count = 0;
     }
@@ -33,18 +33,18 @@ public class LoadCrateScene : MonoBehaviour {
                 (GlobalVariables.shootType == "keycode" && Input.GetKeyDown(GlobalVariables.shootCode)))
             {
                 headsetWarning.SetActive(true);
-                tempBool = true;
+                storeRequested = true;
             }
         }
 
-        if (tempBool)
+        if (storeRequested)
         {
-            // The timer only runs while tempBool is set and is zeroed once it clears, so each shot
-            // restarts a full three-second wait.
+            // The timer only runs while storeRequested is set and is zeroed once it clears, so each
+            // shot restarts a full three-second wait.
             if(timer > 3f)
             {
                 sendToStore();
-                tempBool = false;
+                storeRequested = false;
             }
             else
             {

@@ -29,17 +29,17 @@ public class Menus : MonoBehaviour {
 			Gun_Menu.SetActive (false);
 		}
 	}
-	public void Select_Menu(int name) {
-		if (name == 2) {
+	public void Select_Menu(int num) {
+		if (num == 2) {
 			Body_Menu.SetActive (true);
 		}
-		if (name == 1) {
+		if (num == 1) {
 			Head_Menu.SetActive (true);
 		}
-		if (name == 3) {
+		if (num == 3) {
 			Gun_Menu.SetActive (true);
 		}
-		if (name == 4) {
+		if (num == 4) {
 			Paintball_Menu.SetActive (true);
 		}
 	}

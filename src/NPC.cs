@@ -26,7 +26,7 @@ public class NPC : MonoBehaviour {
 
     public int currentPath;
     private Waypoints waypoint;
-    private Vector3 level;
+    private Vector3 walkDirection;
 
     public GameObject avatar;
 
@@ -84,9 +84,9 @@ public class NPC : MonoBehaviour {
 
         if(walking && walkTimer < walkTime)
         {
-            // Translate is in local space, and level is forward, so this walks toward the target
-            // at 3 units per second for walkTime seconds.
-            transform.Translate( level * Time.deltaTime * 3f);
+            // Translate is in local space, and walkDirection is forward, so this walks toward the
+            // target at 3 units per second for walkTime seconds.
+            transform.Translate( walkDirection * Time.deltaTime * 3f);
             walkTimer += Time.deltaTime;
         }
         else
@@ -269,7 +269,7 @@ public class NPC : MonoBehaviour {
         deadTimer = 0f;
         isDead = false;
 
-        level = Vector3.forward;
+        walkDirection = Vector3.forward;
         walking = true;
         count = 0f;
         currentPath = 18;

@@ -544,7 +544,7 @@ public class NetworkedPlayer : Photon.MonoBehaviour
     //Libratorium Switch Guns
     public void Switch_Guns(string name)
     {
-        int numerize = 0;
+        int gunNumber = 0;
         if (name == "Pistol")
         {
             Gun_SMG.SetActive(false);
@@ -552,7 +552,7 @@ public class NetworkedPlayer : Photon.MonoBehaviour
             Gun_Pistol.SetActive(true);
             Gun_Shotgun.SetActive(false);
             main_gun = Gun_Pistol;
-            numerize = 1;
+            gunNumber = 1;
 
         }
         else if (name == "SMG")
@@ -563,7 +563,7 @@ public class NetworkedPlayer : Photon.MonoBehaviour
             Gun_Shotgun.SetActive(false);
 
             main_gun = Gun_SMG;
-            numerize = 2;
+            gunNumber = 2;
         }
         else if (name == "Sniper")
         {
@@ -573,7 +573,7 @@ public class NetworkedPlayer : Photon.MonoBehaviour
             Gun_Shotgun.SetActive(false);
 
             main_gun = Gun_Sniper;
-            numerize = 3;
+            gunNumber = 3;
         }
         else if (name == "Shotgun")
         {
@@ -582,16 +582,16 @@ public class NetworkedPlayer : Photon.MonoBehaviour
             Gun_Shotgun.SetActive(true);
             Gun_Pistol.SetActive(false);
             main_gun = Gun_Sniper;
-            numerize = 4;
+            gunNumber = 4;
         }
         // If there is no gun color Set, set it to Grey.
         if (PlayerGlobalVariables.gunColor == null)
         {
-            Switch_Guns(numerize, "Grey");
+            Switch_Guns(gunNumber, "Grey");
         }
         else
         {
-            Switch_Guns(numerize, PlayerGlobalVariables.gunColor);
+            Switch_Guns(gunNumber, PlayerGlobalVariables.gunColor);
         }
 
     }

@@ -60,28 +60,28 @@ public class Training_Dummy : MonoBehaviour {
 		 * and turns towards it.
 		 * */
 		waypoint.RemoveAll ();
-		List<string> tmp = waypoint.GetValidPaths ();
+		List<string> validPaths = waypoint.GetValidPaths ();
 
-		int ofvalidpaths = tmp.Count;
-		int ramdompath_path = UnityEngine.Random.Range (0, ofvalidpaths);
-		string currentpath = tmp[ramdompath_path];
+		int validPathCount = validPaths.Count;
+		int randomIndex = UnityEngine.Random.Range (0, validPathCount);
+		string currentpath = validPaths[randomIndex];
 
-		GameObject tmppath = GameObject.Find (currentpath);
-		transform.LookAt (tmppath.transform, Vector3.up);
+		GameObject pathObject = GameObject.Find (currentpath);
+		transform.LookAt (pathObject.transform, Vector3.up);
 		avatar.transform.rotation = Quaternion.Euler (30, 0, 0);
 	}
 
 	public void FFArespawn() {
 		Heal ();
-		Vector3 tmp1 = new Vector3 (-55.3f, 11.65f, -0.5f);
-		Vector3 tmp2 = new Vector3 (13.85f, 2.75f, -16.47f);
-		Vector3 tmp3 = new Vector3 (72.05f, 9.47f, -4.98f);
-		Vector3 tmp4 = new Vector3 (131.16f, 1.11f, 63.41f);
-		Vector3 tmp5 = new Vector3 (104.79f, 0.44f, 133.02f);
-		Vector3 tmp6 = new Vector3 (3.06f, 8.07f, 120.04f);
-		Vector3 tmp7 = new Vector3 (28.21f, 1.01f, 199.10f);
-		Vector3 tmp8 = new Vector3 (-69.64f, 11.63f, 109.81f);
-		Vector3 tmp9 = new Vector3 (-62.42f, 1.64f, 39.70f);
+		Vector3 spawn1 = new Vector3 (-55.3f, 11.65f, -0.5f);
+		Vector3 spawn2 = new Vector3 (13.85f, 2.75f, -16.47f);
+		Vector3 spawn3 = new Vector3 (72.05f, 9.47f, -4.98f);
+		Vector3 spawn4 = new Vector3 (131.16f, 1.11f, 63.41f);
+		Vector3 spawn5 = new Vector3 (104.79f, 0.44f, 133.02f);
+		Vector3 spawn6 = new Vector3 (3.06f, 8.07f, 120.04f);
+		Vector3 spawn7 = new Vector3 (28.21f, 1.01f, 199.10f);
+		Vector3 spawn8 = new Vector3 (-69.64f, 11.63f, 109.81f);
+		Vector3 spawn9 = new Vector3 (-62.42f, 1.64f, 39.70f);
 		
 		UnityEngine.Random.seed = System.DateTime.Now.Millisecond;
 		// The integer Range excludes its max, so rnd is 0 to 8, one per spawn point below.
@@ -90,23 +90,23 @@ public class Training_Dummy : MonoBehaviour {
 		Vector3 currentPosition = Vector3.zero;
 		
 		if (rnd == 0) {
-			currentPosition = tmp1;
+			currentPosition = spawn1;
 		} else if (rnd == 1) {
-			currentPosition = tmp2;
+			currentPosition = spawn2;
 		} else if (rnd == 2) {
-			currentPosition = tmp3;
+			currentPosition = spawn3;
 		} else if (rnd == 3) {
-			currentPosition = tmp4;
+			currentPosition = spawn4;
 		} else if (rnd == 4) {
-			currentPosition = tmp5;
+			currentPosition = spawn5;
 		} else if (rnd == 5) {
-			currentPosition = tmp6;
+			currentPosition = spawn6;
 		} else if (rnd == 6) {
-			currentPosition = tmp7;
+			currentPosition = spawn7;
 		} else if (rnd == 7) {
-			currentPosition = tmp8;
+			currentPosition = spawn8;
 		} else if (rnd == 8) {
-			currentPosition = tmp9;
+			currentPosition = spawn9;
 		}
 		transform.position = currentPosition;
 	}

@@ -22,139 +22,139 @@ public class UnlockedGuns : MonoBehaviour {
 	/// leading "-".
 	/// </summary>
 	void Get_Unlocked_Guns(){
-		GameObject furniture = null;
+		GameObject gun = null;
 		/* pistols*/
 		if (GlobalVariables.unlocked_guns.Contains ("-White_Pistol")) {
-			furniture = GameObject.Find("_White_Pistol");
-			furniture.GetComponent<MeshRenderer>().enabled = true;
-			furniture.GetComponent<BoxCollider>().enabled = true;
+			gun = GameObject.Find("_White_Pistol");
+			gun.GetComponent<MeshRenderer>().enabled = true;
+			gun.GetComponent<BoxCollider>().enabled = true;
 		}
 		if (GlobalVariables.unlocked_guns.Contains ("-Black_Pistol")) {
-			furniture = GameObject.Find("_Black_Pistol");
-			furniture.GetComponent<MeshRenderer>().enabled = true;
-			furniture.GetComponent<BoxCollider>().enabled = true;
+			gun = GameObject.Find("_Black_Pistol");
+			gun.GetComponent<MeshRenderer>().enabled = true;
+			gun.GetComponent<BoxCollider>().enabled = true;
 		}
 		if (GlobalVariables.unlocked_guns.Contains ("-Red_Pistol")) {
-			furniture = GameObject.Find("_Red_Pistol");
-			furniture.GetComponent<MeshRenderer>().enabled = true;
-			furniture.GetComponent<BoxCollider>().enabled = true;
+			gun = GameObject.Find("_Red_Pistol");
+			gun.GetComponent<MeshRenderer>().enabled = true;
+			gun.GetComponent<BoxCollider>().enabled = true;
 		}
 		if (GlobalVariables.unlocked_guns.Contains ("-Orange_Pistol")) {
-			furniture = GameObject.Find("_Orange_Pistol");
-			furniture.GetComponent<MeshRenderer>().enabled = true;
-			furniture.GetComponent<BoxCollider>().enabled = true;
+			gun = GameObject.Find("_Orange_Pistol");
+			gun.GetComponent<MeshRenderer>().enabled = true;
+			gun.GetComponent<BoxCollider>().enabled = true;
 		}
 		if (GlobalVariables.unlocked_guns.Contains ("-Yellow_Pistol")) {
-			furniture = GameObject.Find("_Yellow_Pistol");
-			furniture.GetComponent<MeshRenderer>().enabled = true;
-			furniture.GetComponent<BoxCollider>().enabled = true;
+			gun = GameObject.Find("_Yellow_Pistol");
+			gun.GetComponent<MeshRenderer>().enabled = true;
+			gun.GetComponent<BoxCollider>().enabled = true;
 		}
 		if (GlobalVariables.unlocked_guns.Contains ("-Green_Pistol")) {
-			furniture = GameObject.Find("_Green_Pistol");
-			furniture.GetComponent<MeshRenderer>().enabled = true;
-			furniture.GetComponent<BoxCollider>().enabled = true;
+			gun = GameObject.Find("_Green_Pistol");
+			gun.GetComponent<MeshRenderer>().enabled = true;
+			gun.GetComponent<BoxCollider>().enabled = true;
 		}
 		if (GlobalVariables.unlocked_guns.Contains ("-Blue_Pistol")) {
-			furniture = GameObject.Find("_Blue_Pistol");
-			furniture.GetComponent<MeshRenderer>().enabled = true;
-			furniture.GetComponent<BoxCollider>().enabled = true;
+			gun = GameObject.Find("_Blue_Pistol");
+			gun.GetComponent<MeshRenderer>().enabled = true;
+			gun.GetComponent<BoxCollider>().enabled = true;
 		}
 		if (GlobalVariables.unlocked_guns.Contains ("-Purple_Pistol")) {
-			furniture = GameObject.Find("_Purple_Pistol");
-			furniture.GetComponent<MeshRenderer>().enabled = true;
-			furniture.GetComponent<BoxCollider>().enabled = true;
+			gun = GameObject.Find("_Purple_Pistol");
+			gun.GetComponent<MeshRenderer>().enabled = true;
+			gun.GetComponent<BoxCollider>().enabled = true;
 		}
 		/* rifles */
 		if (GlobalVariables.unlocked_guns.Contains ("-Grey_Assault Rifle")) {
-			furniture = GameObject.Find("_Grey_Assault Rifle");
-			furniture.GetComponent<MeshRenderer>().enabled = true;
-			furniture.GetComponent<BoxCollider>().enabled = true;
+			gun = GameObject.Find("_Grey_Assault Rifle");
+			gun.GetComponent<MeshRenderer>().enabled = true;
+			gun.GetComponent<BoxCollider>().enabled = true;
 		}
 		if (GlobalVariables.unlocked_guns.Contains ("-White_Assault Rifle")) {
-			furniture = GameObject.Find("_White_Assault Rifle");
-			furniture.GetComponent<MeshRenderer>().enabled = true;
-			furniture.GetComponent<BoxCollider>().enabled = true;
+			gun = GameObject.Find("_White_Assault Rifle");
+			gun.GetComponent<MeshRenderer>().enabled = true;
+			gun.GetComponent<BoxCollider>().enabled = true;
 		}
 		if (GlobalVariables.unlocked_guns.Contains ("-Black_Assault Rifle")) {
-			furniture = GameObject.Find("_Black_Assault Rifle");
-			furniture.GetComponent<MeshRenderer>().enabled = true;
-			furniture.GetComponent<BoxCollider>().enabled = true;
+			gun = GameObject.Find("_Black_Assault Rifle");
+			gun.GetComponent<MeshRenderer>().enabled = true;
+			gun.GetComponent<BoxCollider>().enabled = true;
 		}
 		if (GlobalVariables.unlocked_guns.Contains ("-Red_Assault Rifle")) {
-			furniture = GameObject.Find("_Red_Assault Rifle");
-			furniture.GetComponent<MeshRenderer>().enabled = true;
-			furniture.GetComponent<BoxCollider>().enabled = true;
+			gun = GameObject.Find("_Red_Assault Rifle");
+			gun.GetComponent<MeshRenderer>().enabled = true;
+			gun.GetComponent<BoxCollider>().enabled = true;
 		}
 		if (GlobalVariables.unlocked_guns.Contains ("-Orange_Assault Rifle")) {
-			furniture = GameObject.Find("_Orange_Assault Rifle");
-			furniture.GetComponent<MeshRenderer>().enabled = true;
-			furniture.GetComponent<BoxCollider>().enabled = true;
+			gun = GameObject.Find("_Orange_Assault Rifle");
+			gun.GetComponent<MeshRenderer>().enabled = true;
+			gun.GetComponent<BoxCollider>().enabled = true;
 		}
 		if (GlobalVariables.unlocked_guns.Contains ("-Yellow_Assault Rifle")) {
-			furniture = GameObject.Find("_Yellow_Assault Rifle");
-			furniture.GetComponent<MeshRenderer>().enabled = true;
-			furniture.GetComponent<BoxCollider>().enabled = true;
+			gun = GameObject.Find("_Yellow_Assault Rifle");
+			gun.GetComponent<MeshRenderer>().enabled = true;
+			gun.GetComponent<BoxCollider>().enabled = true;
 		}
 		if (GlobalVariables.unlocked_guns.Contains ("-Green_Assault Rifle")) {
-			furniture = GameObject.Find("_Green_Assault Rifle");
-			furniture.GetComponent<MeshRenderer>().enabled = true;
-			furniture.GetComponent<BoxCollider>().enabled = true;
+			gun = GameObject.Find("_Green_Assault Rifle");
+			gun.GetComponent<MeshRenderer>().enabled = true;
+			gun.GetComponent<BoxCollider>().enabled = true;
 		}
 		if (GlobalVariables.unlocked_guns.Contains ("-Blue_Assault Rifle")) {
-			furniture = GameObject.Find("_Blue_Assault Rifle");
-			furniture.GetComponent<MeshRenderer>().enabled = true;
-			furniture.GetComponent<BoxCollider>().enabled = true;
+			gun = GameObject.Find("_Blue_Assault Rifle");
+			gun.GetComponent<MeshRenderer>().enabled = true;
+			gun.GetComponent<BoxCollider>().enabled = true;
 		}
 		if (GlobalVariables.unlocked_guns.Contains ("-Purple_Assault Rifle")) {
-			furniture = GameObject.Find("_Purple_Assault Rifle");
-			furniture.GetComponent<MeshRenderer>().enabled = true;
-			furniture.GetComponent<BoxCollider>().enabled = true;
+			gun = GameObject.Find("_Purple_Assault Rifle");
+			gun.GetComponent<MeshRenderer>().enabled = true;
+			gun.GetComponent<BoxCollider>().enabled = true;
 		}
 		/*snipers*/
 		if (GlobalVariables.unlocked_guns.Contains ("Grey_Sniper")) {
-			furniture = GameObject.Find("_Grey_Sniper");
-			furniture.GetComponent<MeshRenderer>().enabled = true;
-			furniture.GetComponent<BoxCollider>().enabled = true;
+			gun = GameObject.Find("_Grey_Sniper");
+			gun.GetComponent<MeshRenderer>().enabled = true;
+			gun.GetComponent<BoxCollider>().enabled = true;
 		}
 		if (GlobalVariables.unlocked_guns.Contains ("White_Sniper")) {
-			furniture = GameObject.Find("_White_Sniper");
-			furniture.GetComponent<MeshRenderer>().enabled = true;
-			furniture.GetComponent<BoxCollider>().enabled = true;
+			gun = GameObject.Find("_White_Sniper");
+			gun.GetComponent<MeshRenderer>().enabled = true;
+			gun.GetComponent<BoxCollider>().enabled = true;
 		}
 		if (GlobalVariables.unlocked_guns.Contains ("Black_Sniper")) {
-			furniture = GameObject.Find("_Black_Sniper");
-			furniture.GetComponent<MeshRenderer>().enabled = true;
-			furniture.GetComponent<BoxCollider>().enabled = true;
+			gun = GameObject.Find("_Black_Sniper");
+			gun.GetComponent<MeshRenderer>().enabled = true;
+			gun.GetComponent<BoxCollider>().enabled = true;
 		}
 		if (GlobalVariables.unlocked_guns.Contains ("Red_Sniper")) {
-			furniture = GameObject.Find("_Red_Sniper");
-			furniture.GetComponent<MeshRenderer>().enabled = true;
-			furniture.GetComponent<BoxCollider>().enabled = true;
+			gun = GameObject.Find("_Red_Sniper");
+			gun.GetComponent<MeshRenderer>().enabled = true;
+			gun.GetComponent<BoxCollider>().enabled = true;
 		}
 		if (GlobalVariables.unlocked_guns.Contains ("Orange_Sniper")) {
-			furniture = GameObject.Find("_Orange_Sniper");
-			furniture.GetComponent<MeshRenderer>().enabled = true;
-			furniture.GetComponent<BoxCollider>().enabled = true;
+			gun = GameObject.Find("_Orange_Sniper");
+			gun.GetComponent<MeshRenderer>().enabled = true;
+			gun.GetComponent<BoxCollider>().enabled = true;
 		}
 		if (GlobalVariables.unlocked_guns.Contains ("Yellow_Sniper")) {
-			furniture = GameObject.Find("_Yellow_Sniper");
-			furniture.GetComponent<MeshRenderer>().enabled = true;
-			furniture.GetComponent<BoxCollider>().enabled = true;
+			gun = GameObject.Find("_Yellow_Sniper");
+			gun.GetComponent<MeshRenderer>().enabled = true;
+			gun.GetComponent<BoxCollider>().enabled = true;
 		}
 		if (GlobalVariables.unlocked_guns.Contains ("Green_Sniper")) {
-			furniture = GameObject.Find("_Green_Sniper");
-			furniture.GetComponent<MeshRenderer>().enabled = true;
-			furniture.GetComponent<BoxCollider>().enabled = true;
+			gun = GameObject.Find("_Green_Sniper");
+			gun.GetComponent<MeshRenderer>().enabled = true;
+			gun.GetComponent<BoxCollider>().enabled = true;
 		}
 		if (GlobalVariables.unlocked_guns.Contains ("Blue_Sniper")) {
-			furniture = GameObject.Find("_Blue_Sniper");
-			furniture.GetComponent<MeshRenderer>().enabled = true;
-			furniture.GetComponent<BoxCollider>().enabled = true;
+			gun = GameObject.Find("_Blue_Sniper");
+			gun.GetComponent<MeshRenderer>().enabled = true;
+			gun.GetComponent<BoxCollider>().enabled = true;
 		}
 		if (GlobalVariables.unlocked_guns.Contains ("Purple_Sniper")) {
-			furniture = GameObject.Find("_Purple_Sniper");
-			furniture.GetComponent<MeshRenderer>().enabled = true;
-			furniture.GetComponent<BoxCollider>().enabled = true;
+			gun = GameObject.Find("_Purple_Sniper");
+			gun.GetComponent<MeshRenderer>().enabled = true;
+			gun.GetComponent<BoxCollider>().enabled = true;
 		}
 	}
 }

@@ -244,20 +244,20 @@ public class VastParser
 
     static void ParseNode(XmlNode node)
     {
-        StringBuilder m_sb = new StringBuilder();
-        m_sb.Append(String.Format("name: {0} | type: {1} ", node.Name, node.NodeType));
+        StringBuilder sb = new StringBuilder();
+        sb.Append(String.Format("name: {0} | type: {1} ", node.Name, node.NodeType));
         if (node.Attributes != null && node.Attributes.Count > 0)
         {
-            m_sb.Append("| attributes: ");
-            foreach (XmlAttribute m_attribute in node.Attributes)
+            sb.Append("| attributes: ");
+            foreach (XmlAttribute attribute in node.Attributes)
             {
-                m_sb.Append(String.Format(" {0}={1} ", m_attribute.Name, m_attribute.Value));
+                sb.Append(String.Format(" {0}={1} ", attribute.Name, attribute.Value));
             }
         }
 
         if (node.FirstChild != null && node.FirstChild.Value != null)
         {
-            m_sb.Append(String.Format( "| value: {0}", node.FirstChild.Value ));
+            sb.Append(String.Format( "| value: {0}", node.FirstChild.Value ));
         }
     }
 }

@@ -17,9 +17,9 @@ public class Waypoints : MonoBehaviour {
 	{
 	}
 
-	public Waypoints(string pN)
+	public Waypoints(string pathName)
 	{
-		pathName = pN;
+		this.pathName = pathName;
 	}
 
 	void Start()

@@ -86,19 +86,19 @@ namespace Vertebrae.Internal
         {
             // Adds each key, so a second call throws on the duplicate keys.
             IEnumerable<VastEventType> enumValues = Enum.GetValues(typeof (VastEventType)).Cast<VastEventType>();
-            foreach (var eventt in enumValues)
+            foreach (var eventType in enumValues)
             {
-                if (eventt == VastEventType.Unsupported)
+                if (eventType == VastEventType.Unsupported)
                 {
                     continue;
                 }
-                trackingUrlsByType.Add(eventt, new List<string>());
+                trackingUrlsByType.Add(eventType, new List<string>());
                 // Wrappers go before inline, so their URLs come first in each list.
                 foreach (var wrapper in wrappers)
                 {
-                    CheckEventUrls(eventt, wrapper);
+                    CheckEventUrls(eventType, wrapper);
                 }
-                CheckEventUrls(eventt, inline);
+                CheckEventUrls(eventType, inline);
             }
         }
 
