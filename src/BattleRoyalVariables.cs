@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Static fields, so the values last for the whole app session and survive scene loads.
